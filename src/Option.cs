@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Option : MonoBehaviour
+{
+	public bool holdCamera;
+	public bool untouchable;
+	public float camLerpSpeed;
+
+	//  handmade difficulty
+	public float turningP;
+	public float bridgeP;
+	public float obstacleP;
+	public float normalP;
+	public int normalLimit;
+	public bool allowSucceedingBridge;
+	public int lineLimit;
+	public bool obstacleAnimation;
+
+	public float lifeMinimum;
+	public float difficulty;
+	public float gameTempo;
+	public float lifeGainPerClick;
+	public float lifeLossPerFrame;
+	public float lifeLimit;
+	public List<int> HardPatternTier;
+	public int StartingLevel;
+	public int complexityGrowStart;
+	public float complexityGrowFactor;
+
+	//  handmade difficulty
+	public List<Vector2> handmadeDifficulty;
+	public List<Vector2> handmadeDifficulty2;
+
+
+
+	// AutoClick
+	public bool autoClick;
+	public float autoClickSpeed;
+
+    //Time
+    public float hps = 0;
+    
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class scoreEffect : MonoBehaviour
+{
+    public int score;
+    private int scoreGrade;
+}
