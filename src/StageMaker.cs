@@ -234,9 +234,6 @@ public class StageMaker : MonoBehaviour {
 			}
 		}
 		resetVariables ();
-		// flagcount is taken from the old worldNumber before it is updated below, and PutFlag adds
-		// one before showing it.
-		flagcount = lastStage [worldNumber];
 		int ff = UserInformation.nowWorld;
 		// Pools are only reloaded when the world actually changes.
 		if (ff != worldNumber) {
@@ -255,6 +252,8 @@ public class StageMaker : MonoBehaviour {
 			PPSerialization.Save ("InfCount" + surveyManager.TimesOpened.ToString (), INC + 1);
 		} else {
 			infinitymode = false;
+			// The start flag shows the stage being loaded; PutFlag adds one before showing it.
+			flagcount = lastStage [worldNumber];
 			// In stage mode the first stage's map data decides whether the run starts along z.
 			MapData thismap = Resources.Load<GameObject> ("MapData/mapdata" + worldNumber.ToString ()).transform.Find (worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ()).GetComponent<MapData> ();
 			turned = thismap.turned;
@@ -271,7 +270,7 @@ public class StageMaker : MonoBehaviour {
 				TimeRecord = 9999;
 			}
 		}
-		if (UserInformation.bestStage [UserInformation.nowWorld] >= lastStage [UserInformation.nowWorld]) {
+		if (!infinitymode && UserInformation.bestStage [UserInformation.nowWorld] >= lastStage [UserInformation.nowWorld]) {
 			recordText.text = TextManager.record+"\n"+(Mathf.RoundToInt (TimeRecord * 100) / 100f).ToString () + " "+TextManager.sec;
 			recordPanel.SetActive (true);
 		} else {
@@ -1729,7 +1728,7 @@ public class StageMaker : MonoBehaviour {
 		MakeTile (35);
 		// Endless mode refills its answers once fewer than 300 remain.
 		if (infinitymode && AnswerSheet.Count < 300) {
-			AddAnswers (400);
+			AddAnswers1 (400);
 		}
 	}
 
