@@ -81,7 +81,7 @@ public static class Commands
             object[] args = new object[0];
             if (w.Length == 5 && !TryArg(w[4], m.GetParameters()[0].ParameterType, out args)) continue;
             try { m.Invoke(c, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
             return;
         }
         throw new CommandError(w[2] + " has no public " + w[3] + " taking " + (w.Length == 5 ? "'" + w[4] + "'" : "nothing"));

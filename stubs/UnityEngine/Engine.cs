@@ -97,21 +97,22 @@ namespace UnityEngine
         /// <summary>Presses a key: Input.GetKeyDown sees it in the next frame.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
-        /// <summary>Sends a pointer event ("down", "up", "exit", "click") to the object's handlers.</summary>
+        /// <summary>Sends a pointer event ("down", "up" or "exit") to the object's handlers.</summary>
         public static void Pointer(GameObject g, string kind, PointerEventData data = null)
         {
             data = data ?? new PointerEventData(null) { pointerPress = g };
             foreach (var c in g.components.ToList())
-                switch (kind)
-                {
-                    case "down": (c as IPointerDownHandler)?.OnPointerDown(data); break;
-                    case "up": (c as IPointerUpHandler)?.OnPointerUp(data); break;
-                    case "exit": (c as IPointerExitHandler)?.OnPointerExit(data); break;
-                    case "click": (c as IPointerClickHandler)?.OnPointerClick(data); break;
-                    case "begindrag": (c as IBeginDragHandler)?.OnBeginDrag(data); break;
-                    case "drag": (c as IDragHandler)?.OnDrag(data); break;
-                    case "enddrag": (c as IEndDragHandler)?.OnEndDrag(data); break;
-                }
+                try { Handle(c, kind, data); }
+                catch (Exception e) { Report(e); }
+        }
+        static void Handle(Component c, string kind, PointerEventData data)
+        {
+            switch (kind)
+            {
+                case "down": (c as IPointerDownHandler)?.OnPointerDown(data); break;
+                case "up": (c as IPointerUpHandler)?.OnPointerUp(data); break;
+                case "exit": (c as IPointerExitHandler)?.OnPointerExit(data); break;
+            }
         }
 
         /// <summary>Sends OnApplicationPause / OnApplicationFocus to every active script.</summary>
@@ -186,9 +187,12 @@ namespace UnityEngine
             if (m == null) return;
             object r;
             try { r = m.Invoke(c, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { Report(e.InnerException); return; }
             if (r is IEnumerator e2 && c is MonoBehaviour mb) mb.StartCoroutine(e2);
         }
+        /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+        public static void Report(Exception e) =>
+            Print($"exception: {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()}");
         internal static void Send(GameObject g, string name)
         {
             foreach (var c in g.components.ToList()) Call(c, name);
@@ -202,7 +206,10 @@ namespace UnityEngine
             while (co.stack.Count > 0)
             {
                 var e = co.stack.Peek();
-                if (!e.MoveNext()) { co.stack.Pop(); continue; }
+                bool more;
+                try { more = e.MoveNext(); }
+                catch (Exception x) { Report(x); co.stack.Clear(); break; }
+                if (!more) { co.stack.Pop(); continue; }
                 if (co.done) return;
                 co.resumeFrame = Time.frameCount + 1;
                 switch (e.Current)
@@ -302,6 +309,15 @@ namespace UnityEngine
                 foreach (var x in l) copy.Add(Remap(x, map));
                 return copy;
             }
+            if (v is IDictionary d)
+            {
+                var copy = (IDictionary)Activator.CreateInstance(v.GetType());
+                foreach (DictionaryEntry x in d) copy[x.Key] = x.Value;
+                return copy;
+            }
+            // A module of a built-in component (such as particle emission) belongs to its copy.
+            if (v.GetType().IsClass && !(v is Object) && !(v is Delegate) && v.GetType().Assembly == typeof(Engine).Assembly)
+                return typeof(object).GetMethod("MemberwiseClone", Flags).Invoke(v, null);
             return v;
         }
     }
