@@ -109,7 +109,6 @@ public static class Commands
         Engine.Pointer(g, "down");
         Engine.Step();
         rect.content.anchoredPosition += new Vector2(dx, 0);
-        rect.velocity = new Vector2(dx * 30, 0);
         Engine.Step();
         Engine.Pointer(g, "up");
         Engine.Step();
