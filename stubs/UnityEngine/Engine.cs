@@ -59,7 +59,7 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Live() =>
             SceneObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
-        /// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, then the end of frame.</summary>
+        /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, then the end of frame.</summary>
         public static void Step()
         {
             justLoaded = false;
@@ -70,20 +70,10 @@ namespace UnityEngine
                 if (IsOn(m) && !m.started) { m.started = true; Call(m, "Start"); }
             foreach (var m in Live()) if (IsOn(m) && m.started) Call(m, "Update");
             foreach (var m in Live())
-            {
-                if (!IsOn(m)) continue;
-                foreach (var inv in m.invokes.Where(v => v.at <= Time.time + 1e-4f).ToList())
-                {
-                    m.invokes.Remove(inv);
-                    if (inv.repeat > 0) m.invokes.Add((inv.method, inv.at + inv.repeat, inv.repeat));
-                    Call(m, inv.method);
-                }
-                foreach (var co in m.coroutines.ToList())
-                    if (!co.done && co.endOfFrame == false && Ready(co)) Advance(m, co);
-            }
+                if (IsOn(m))
+                    foreach (var co in m.coroutines.ToList())
+                        if (!co.done && Ready(co)) Advance(m, co);
             foreach (var m in Live()) if (IsOn(m) && m.started) Call(m, "LateUpdate");
-            foreach (var m in Live())
-                foreach (var co in m.coroutines.Where(c => c.endOfFrame).ToList()) Advance(m, co);
             foreach (var o in destroyQueue.ToList()) Kill(o);
             destroyQueue.Clear();
             Input.EndFrame();
@@ -193,16 +183,12 @@ namespace UnityEngine
         /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
         public static void Report(Exception e) =>
             Print($"exception: {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()}");
-        internal static void Send(GameObject g, string name)
-        {
-            foreach (var c in g.components.ToList()) Call(c, name);
-        }
 
         static bool Ready(Coroutine co) =>
             Time.frameCount >= co.resumeFrame && Time.time + 1e-4f >= co.waitUntil && (co.waitingOn == null || co.waitingOn.done);
         internal static void Advance(MonoBehaviour m, Coroutine co)
         {
-            co.waitingOn = null; co.endOfFrame = false;
+            co.waitingOn = null;
             while (co.stack.Count > 0)
             {
                 var e = co.stack.Peek();
@@ -215,7 +201,6 @@ namespace UnityEngine
                 switch (e.Current)
                 {
                     case WaitForSeconds w: co.waitUntil = Time.time + w.seconds; return;
-                    case WaitForEndOfFrame _: co.endOfFrame = true; co.resumeFrame = Time.frameCount; return;
                     case IEnumerator inner: co.stack.Push(inner); continue;
                     case Coroutine other: co.waitingOn = other; return;
                     default: return;
@@ -238,7 +223,7 @@ namespace UnityEngine
             for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
                 foreach (var f in t.GetFields(Flags | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic) continue;
                     if (f.GetValue(c) != null) continue;
                     var ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(c, "");
@@ -248,7 +233,7 @@ namespace UnityEngine
         }
 
         /// <summary>Copies an object and its hierarchy with the serialized field values, as Instantiate does.</summary>
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             var src = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<object, object>();
@@ -256,7 +241,6 @@ namespace UnityEngine
             root.name = src.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-            if (parent != null) root.transform.SetParent(parent, false);
             if (running && root.activeInHierarchy)
                 foreach (var t in Tree(root.transform, true))
                     foreach (var c in t.gameObject.components.ToList()) Wake(c);
@@ -287,7 +271,7 @@ namespace UnityEngine
                 {
                     bool engine = t.Assembly == typeof(Engine).Assembly;
                     if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (engine && (t == typeof(Behaviour) || t == typeof(MonoBehaviour))) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }

@@ -26,23 +26,16 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, false);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, false);
         public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
-        public static void DontDestroyOnLoad(Object obj) { }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var o = Engine.Clone(original, null);
+            var o = Engine.Clone(original);
             var t = o is GameObject g ? g.transform : ((Component)o).transform;
             t.position = position; t.rotation = rotation;
             return (T)o;
         }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) =>
-            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .FirstOrDefault(c => type.IsInstanceOfType(c));
     }
 
     public class GameObject : Object
@@ -69,7 +62,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -102,9 +94,7 @@ namespace UnityEngine
         public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
         public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method) => Engine.Send(this, method);
 
         public static GameObject Find(string path)
         {
@@ -122,7 +112,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 
     public class Component : Object
@@ -131,16 +120,12 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public Component GetComponent(string t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() =>
-            Descendants(transform, false).SelectMany(t => t.gameObject.components).Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Descendants(transform, includeInactive).SelectMany(t => t.gameObject.components).Where(c => !c.destroyed).OfType<T>().ToArray();
-        public void SendMessage(string method) => Engine.Send(gameObject, method);
 
         static IEnumerable<Transform> Descendants(Transform t, bool inactive)
         {
@@ -167,7 +152,6 @@ namespace UnityEngine
                 else if (isOn) { isOn = false; Engine.Call(this, "OnDisable"); }
             }
         }
-        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine : YieldInstruction
@@ -176,7 +160,7 @@ namespace UnityEngine
         internal float waitUntil;
         internal int resumeFrame;
         internal Coroutine waitingOn;
-        internal bool done, endOfFrame;
+        internal bool done;
     }
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction
@@ -184,12 +168,10 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal readonly List<(string method, float at, float repeat)> invokes = new List<(string, float, float)>();
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -201,20 +183,8 @@ namespace UnityEngine
         }
         public Coroutine StartCoroutine(string method) =>
             StartCoroutine((IEnumerator)GetType().GetMethod(method, Engine.Flags, null, Type.EmptyTypes, null).Invoke(this, null));
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
-        public void Invoke(string method, float time) => invokes.Add((method, Time.time + time, -1));
-        public void InvokeRepeating(string method, float time, float repeat) => invokes.Add((method, Time.time + time, repeat));
-        public void CancelInvoke() => invokes.Clear();
-        public void CancelInvoke(string method) => invokes.RemoveAll(i => i.method == method);
-        public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
-        public static void print(object message) => Debug.Log(message);
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditModeAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

@@ -56,15 +56,8 @@ namespace UnityEngine
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
         }
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
-        public static void SetInt(string key, int v) => Set(key, v);
-        public static void SetFloat(string key, float v) => Set(key, v);
         public static void SetString(string key, string v) => Set(key, v);
-        public static int GetInt(string key, int d = 0) =>
-            Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : d;
-        public static float GetFloat(string key, float d = 0) =>
-            Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : d;
         public static string GetString(string key, string d = "") =>
             Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : d;
     }
@@ -123,14 +116,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log: " + message);
-        public static void LogWarning(object message) => Engine.Print("warning: " + message);
-        public static void LogError(object message) => Engine.Print("error: " + message);
-    }
-
-    public static class Screen
-    {
-        public static int width => 720;
-        public static int height => 1280;
     }
 
     public static class GUIUtility

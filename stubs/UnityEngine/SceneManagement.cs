@@ -1,11 +1,6 @@
-// Stand-in for the Unity engine (not Unity): scene loading by name or index.
+// Stand-in for the Unity engine (not Unity): the scripts only name this namespace in a using;
+// scenes load through Application.LoadLevel.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
-    public static class SceneManager
-    {
-        public static void LoadScene(string name) => Engine.RequestLoad(name);
-        public static void LoadScene(int index) => Engine.RequestLoad(index);
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
-    }
+    public static class SceneManager { }
 }
