@@ -67,11 +67,10 @@ public class StageMaker : MonoBehaviour {
 		while(loadedStage < maxAnswer){
 			var load = Resources.Load<GameObject>("MapData/mapdata"+worldNumber.ToString()).transform.Find(worldNumber.ToString()+"-"+(loadedStage+1).ToString()).GetComponent<MapData>();
 			var currentSheet = new List<int>(load.AnswerSheet);
+			// AnswerSheetLength gets one entry per stage, holding the length of its sheet, so its
+			// head stays the current stage's length while stages are cleared.
+			AnswerSheetLength.Add(currentSheet.Count);
 			for(int i=0;i<currentSheet.Count;i++){
-				// AnswerSheetLength gets one entry per answer, each holding the length of its
-				// stage's sheet, so its head stays the current stage's length while stages are
-				// cleared.
-				AnswerSheetLength.Add(currentSheet.Count);
 				AnswerSheet.Add(currentSheet[i]);
 			}
 			loadedStage++;
