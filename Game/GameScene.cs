@@ -95,7 +95,7 @@ public static class GameScene
         stageObj.AddComponent<ChangeMode>();
         cam.mySM = sm;
         survey.mySM = sm;
-        sm.cactusmesh = new Mesh { name = "cactus" };
+        sm.cactusmesh = Resources.Load<GameObject>("world3/obstacle/cactus").transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
         sm.option = option;
         sm.mySound = sound;
         sm.myCamS = cam;
