@@ -15,6 +15,7 @@ public static class Program
         GameScene.Register();
         Engine.LoadScene("game");
         Commands.Run(Console.In);
+        PlayerPrefs.Save();
     }
 }
 
@@ -55,8 +56,9 @@ public static class Commands
                 Engine.Pointer(Find(w[1]), w[0]); Engine.Step();
                 break;
             case "drag": Drag(w); break;
-            case "pause": Engine.ApplicationEvent("OnApplicationPause", true); Engine.ApplicationEvent("OnApplicationFocus", false); Engine.Step(); break;
-            case "resume": Engine.ApplicationEvent("OnApplicationPause", false); Engine.ApplicationEvent("OnApplicationFocus", true); Engine.Step(); break;
+            // Leaving, focus goes before the pause; coming back, focus returns first.
+            case "pause": Engine.ApplicationEvent("OnApplicationFocus", false); Engine.ApplicationEvent("OnApplicationPause", true); Engine.Step(); break;
+            case "resume": Engine.ApplicationEvent("OnApplicationFocus", true); Engine.ApplicationEvent("OnApplicationPause", false); Engine.Step(); break;
             case "show": Engine.Print(Show()); break;
             default: throw new CommandError("unknown command " + w[0]);
         }

@@ -76,6 +76,7 @@ namespace UnityEngine
             foreach (var m in Live()) if (IsOn(m) && m.started) Call(m, "LateUpdate");
             foreach (var o in destroyQueue.ToList()) Kill(o);
             destroyQueue.Clear();
+            PlayerPrefs.Save();
             Input.EndFrame();
             if (pendingScene != null) LoadScene(pendingScene);
         }

@@ -27,36 +27,43 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
     }
 
-    /// <summary>Keys and values kept in a JSON file under Application.persistentDataPath.</summary>
+    /// <summary>
+    /// Keys and values kept in a JSON file under Application.persistentDataPath, written at the
+    /// end of each frame that changed them (and by Save).
+    /// </summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values;
-        static string File => Path.Combine(Application.persistentDataPath, "playerprefs.json");
+        static bool dirty;
+        static string file;
         static Dictionary<string, JsonElement> Values
         {
             get
             {
                 if (values != null) return values;
-                values = System.IO.File.Exists(File)
-                    ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(File))
+                file = Path.Combine(Application.persistentDataPath, "playerprefs.json");
+                values = File.Exists(file)
+                    ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
                     : new Dictionary<string, JsonElement>();
                 return values;
             }
         }
-        /// <summary>Drops what is held in memory: the next read reopens the file.</summary>
-        public static void Reload() => values = null;
+        /// <summary>Writes what changed, then drops what is held in memory: the next read reopens the file.</summary>
+        public static void Reload() { Save(); values = null; }
         static void Set(string key, object v)
         {
             Values[key] = JsonSerializer.SerializeToElement(v);
-            Save();
+            dirty = true;
         }
         public static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
+            if (!dirty) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, JsonSerializer.Serialize(values));
+            dirty = false;
         }
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void SetString(string key, string v) => Set(key, v);
         public static string GetString(string key, string d = "") =>
             Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : d;
