@@ -6,7 +6,7 @@ public class SelectWorld : MonoBehaviour, IPointerUpHandler
     public void World()
     {
         // The parent object's name is saved as the world.
-        PPSerialization.Save("nowWorld", transform.parent.gameObject.name);
+        PPSerialization.Save("nowWorld", int.Parse(transform.parent.gameObject.name));
     }
 
     public void OnPointerUp(PointerEventData eventdata)
