@@ -146,7 +146,7 @@ public class surveyManager: MonoBehaviour{
 			output += ",";
 			output += "*,InfScore";
 			for (int pe = 0; pe < 300; pe++) {
-				float temp = PPSerialization.floatLoad ("InfScore" + pe.ToString ());
+				float temp = PPSerialization.intLoad ("InfScore" + pe.ToString ());
 				output += "," + temp.ToString ();
 
 			}
