@@ -95,7 +95,8 @@ public static class Commands
         if (t == typeof(int) && int.TryParse(s, out var i)) v = i;
         else if (t == typeof(float) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) v = f;
         else if (t == typeof(string)) v = s;
-        else if (t == typeof(GameObject)) v = GameObject.Find(s);
+        // An object to show may be hidden: below an active root it is found by its path.
+        else if (t == typeof(GameObject)) v = GameObject.Find(s) ?? GameObject.Find(s.Split('/')[0])?.transform.Find(s.Substring(s.IndexOf('/') + 1))?.gameObject;
         if (v == null) return false;
         args = new[] { v };
         return true;

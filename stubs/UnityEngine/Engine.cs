@@ -28,8 +28,8 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build)
         {
-            scenes.RemoveAll(s => s.name == name);
-            scenes.Add((name, build));
+            int at = scenes.FindIndex(s => s.name == name);
+            if (at >= 0) scenes[at] = (name, build); else scenes.Add((name, build));
         }
 
         /// <summary>Builds the scene at once, then wakes every active component in creation order.</summary>
