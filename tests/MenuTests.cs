@@ -262,11 +262,13 @@ public class MenuTests
     {
         Play.Launch();
         PPSerialization.Save("Medal2-50", 3);
+        PPSerialization.Save("InfScore1", 42); // as StageMaker saves an endless score
         Play.Run("click GameManager surveyManager exportstring 0");
         var s = Sections(GUIUtility.systemCopyBuffer);
         Assert.Equal("star playone playthree CpsRecord cpsdelta InfScore", string.Join(" ", s.Select(x => x[0])));
         Assert.All(s, x => Assert.Equal(301, x.Length));
         Assert.Equal("3", s[0][251]);
+        Assert.Equal("42", s[5][2]);
 
         Play.Run("click GameManager surveyManager exportstring 1");
         s = Sections(GUIUtility.systemCopyBuffer);
