@@ -60,7 +60,6 @@ namespace UnityEngine
         public float fieldOfView = 60, orthographicSize = 5;
         public bool orthographic;
         public Color backgroundColor;
-        public static Camera main => Object.FindObjectOfType<Camera>();
     }
 
     public class Texture : Object
