@@ -76,15 +76,15 @@ namespace UnityEngine
     /// <summary>Pixels in memory; ReadPixels copies nothing visible (there is no renderer) and leaves them black.</summary>
     public class Texture2D : Texture
     {
-        Color[] pixels;
+        Color[] store;
+        // Made on first use, so a large texture that is only packed into costs nothing.
+        Color[] pixels { get => store ??= new Color[width * height]; set => store = value; }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.width = width; this.height = height;
-            pixels = new Color[width * height];
         }
         public Color GetPixel(int x, int y) => pixels[y * width + x];
-        public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
             for (int y = 0; y < (int)source.height && destY + y < height; y++)
@@ -93,7 +93,7 @@ namespace UnityEngine
         }
         public void Apply() { }
 
-        /// <summary>A PNG file of the pixels (RGBA, 8 bits, no filter, stored deflate blocks).</summary>
+        /// <summary>A PNG file of the pixels (RGBA, 8 bits, no filter, zlib-compressed).</summary>
         public byte[] EncodeToPNG()
         {
             var raw = new List<byte>();
