@@ -18,48 +18,33 @@ namespace UnityEngine
         public readonly List<string> triggers = new List<string>();
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool v) => parameters[name] = v;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
-        public void SetFloat(string name, float v) => parameters[name] = v;
-        public void SetInteger(string name, int v) => parameters[name] = v;
-        public void Play(string state) => triggers.Add(state);
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true;
-        public float mass = 1, drag;
+        public bool useGravity = true;
+        public float drag;
+        /// <summary>The sum of the forces added; nothing is simulated.</summary>
         public Vector3 AddedForce;
         public void AddForce(Vector3 f) => AddedForce += f;
-        public void AddForce(Vector3 f, ForceMode mode) => AddedForce += f;
         public void AddTorque(Vector3 t) => angularVelocity += t;
     }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-    public class Collider : Component { public bool enabled = true, isTrigger; }
-    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-    public class MeshCollider : Collider { public bool convex; public Mesh sharedMesh; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2; }
+    public class Collider : Component { }
+    public class BoxCollider : Collider { }
+    public class MeshCollider : Collider { public bool convex; }
+    public class CapsuleCollider : Collider { }
 
-    public struct JointSpring { public float spring, damper, targetPosition; }
-    public struct JointMotor { public float targetVelocity, force; public bool freeSpin; }
-    public class HingeJoint : Component
-    {
-        public bool useSpring, useMotor, useLimits;
-        public JointSpring spring;
-        public JointMotor motor;
-        public Vector3 axis = Vector3.right, anchor;
-        public float angle;
-    }
+    public class HingeJoint : Component { public Vector3 anchor; }
 
     public class Camera : Behaviour
     {
         public RenderTexture targetTexture;
         public float fieldOfView = 60, orthographicSize = 5;
         public bool orthographic;
-        public Color backgroundColor;
     }
 
     public class Texture : Object
@@ -186,12 +171,7 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Color[] colors = new Color[0];
     }
-    public class Material : Object
-    {
-        public Color color = Color.white;
-        public Material() { }
-        public Material(Material m) { name = m.name; color = m.color; }
-    }
+    public class Material : Object { }
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
@@ -214,7 +194,7 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    /// <summary>Keeps its emission settings and counts what it was asked to emit.</summary>
+    /// <summary>Keeps its emission rate; no particle is drawn.</summary>
     public class ParticleSystem : Component
     {
         public struct MinMaxCurve
@@ -223,30 +203,16 @@ namespace UnityEngine
             public MinMaxCurve(float c) { constant = c; }
             public static implicit operator MinMaxCurve(float c) => new MinMaxCurve(c);
         }
-        public class EmissionModule
-        {
-            public bool enabled = true;
-            public MinMaxCurve rateOverTime = 10;
-            public MinMaxCurve rate { get => rateOverTime; set => rateOverTime = value; }
-        }
+        public class EmissionModule { public MinMaxCurve rateOverTime = 10; }
         public EmissionModule emission { get; private set; } = new EmissionModule();
-        public bool isPlaying = true;
-        public int emitted;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Emit(int count) => emitted += count;
     }
 
     public class AudioClip : Object { }
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop;
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
         public void PlayOneShot(AudioClip c, float volumeScale) =>
             Engine.Print($"sound: {(c == null ? "none" : c.name)} at {volumeScale * volume:0.##}");
-        public void Play() => PlayOneShot(clip, 1);
     }
     public static class AudioListener
     {

@@ -89,9 +89,9 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => Input.Press(key);
 
         /// <summary>Sends a pointer event ("down", "up" or "exit") to the object's handlers.</summary>
-        public static void Pointer(GameObject g, string kind, PointerEventData data = null)
+        public static void Pointer(GameObject g, string kind)
         {
-            data = data ?? new PointerEventData(null) { pointerPress = g };
+            var data = new PointerEventData();
             foreach (var c in g.components.ToList())
                 try { Handle(c, kind, data); }
                 catch (Exception e) { Report(e); }
