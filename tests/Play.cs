@@ -29,15 +29,18 @@ public static class Play
         GameScene.Register();
         Engine.LoadScene("game");
         Engine.Settle();
+        Xunit.Assert.DoesNotContain("exception:", Log.ToString());
         return Stage;
     }
 
-    /// <summary>Runs the start's commands, one a line, and returns what they printed.</summary>
+    /// <summary>Runs the start's commands, one a line, and returns what they printed; no script may throw.</summary>
     public static string Run(string commands)
     {
         int from = Log.Length;
         Commands.Run(new StringReader(commands.Replace("; ", "\n")));
-        return Log.ToString(from, Log.Length - from);
+        var printed = Log.ToString(from, Log.Length - from);
+        Xunit.Assert.DoesNotContain("exception:", printed);
+        return printed;
     }
 
     public static StageMaker Stage => GameObject.Find("StageManager").GetComponent<StageMaker>();
