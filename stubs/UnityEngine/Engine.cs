@@ -22,7 +22,6 @@ namespace UnityEngine
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static object pendingScene;
         static readonly List<Object> destroyQueue = new List<Object>();
-        public static string ActiveScene { get; private set; }
 
         public static void Print(string line) => Output(line);
 
@@ -42,7 +41,6 @@ namespace UnityEngine
             pendingScene = null;
             Input.Clear();
             running = false;
-            ActiveScene = scene.name;
             justLoaded = true;
             scene.build();
             running = true;
@@ -172,7 +170,7 @@ namespace UnityEngine
             return methods[(t, name, args)] = m;
         }
         /// <summary>Calls a message method (such as Update) by name, as Unity does, if the script has it.</summary>
-        public static void Call(Component c, string name, params object[] args)
+        internal static void Call(Component c, string name, params object[] args)
         {
             var m = Find(c.GetType(), name, args.Length);
             if (m == null) return;
