@@ -59,7 +59,7 @@ public static class Commands
             // Leaving, focus goes before the pause; coming back, focus returns first.
             case "pause": Engine.ApplicationEvent("OnApplicationFocus", false); Engine.ApplicationEvent("OnApplicationPause", true); Engine.Step(); break;
             case "resume": Engine.ApplicationEvent("OnApplicationFocus", true); Engine.ApplicationEvent("OnApplicationPause", false); Engine.Step(); break;
-            case "show": Engine.Print(Show()); break;
+            case "show": Engine.Print(GameScene.Describe()); break;
             default: throw new CommandError("unknown command " + w[0]);
         }
     }
@@ -116,6 +116,4 @@ public static class Commands
         Engine.Pointer(g, "up");
         Engine.Step();
     }
-
-    public static string Show() => GameScene.Describe();
 }

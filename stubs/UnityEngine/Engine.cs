@@ -17,7 +17,6 @@ namespace UnityEngine
         /// <summary>Where every line the engine prints goes (sounds, URLs, logs).</summary>
         public static Action<string> Output = Console.WriteLine;
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static int loadingPrefab;
         internal static bool running;
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static object pendingScene;
@@ -129,7 +128,8 @@ namespace UnityEngine
                 foreach (var c in t.gameObject.components.ToList())
                     if (active) Wake(c); else Sleep(c);
         }
-        static IEnumerable<Transform> Tree(Transform t, bool onlyActive)
+        /// <summary>The transform and all below it, depth first; with onlyActive, none below an inactive object.</summary>
+        internal static IEnumerable<Transform> Tree(Transform t, bool onlyActive)
         {
             if (onlyActive && !t.gameObject.active) yield break;
             yield return t;
@@ -247,7 +247,7 @@ namespace UnityEngine
         }
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name, true, src.transform is RectTransform) { tag = src.tag, layer = src.layer, active = src.active };
+            var g = new GameObject(src.name, true, src.transform is RectTransform) { tag = src.tag, active = src.active };
             map[src] = g;
             map[src.transform] = g.transform;
             src.transform.CopyTo(g.transform);

@@ -45,10 +45,9 @@ namespace UnityEngine
         internal bool inScene;
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, Engine.loadingPrefab == 0) { }
+        public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool scene, bool rect = false)
         {
             this.name = name;
@@ -125,15 +124,8 @@ namespace UnityEngine
         public Component GetComponent(string t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Descendants(transform, includeInactive).SelectMany(t => t.gameObject.components).Where(c => !c.destroyed).OfType<T>().ToArray();
-
-        static IEnumerable<Transform> Descendants(Transform t, bool inactive)
-        {
-            if (!inactive && !t.gameObject.activeInHierarchy) yield break;
-            yield return t;
-            foreach (var c in t.children.ToList())
-                foreach (var d in Descendants(c, inactive)) yield return d;
-        }
+            !includeInactive && !gameObject.activeInHierarchy ? new T[0]
+            : Engine.Tree(transform, !includeInactive).SelectMany(t => t.gameObject.components).Where(c => !c.destroyed).OfType<T>().ToArray();
     }
 
     public class Behaviour : Component
@@ -181,8 +173,6 @@ namespace UnityEngine
             Engine.Advance(this, co);
             return co;
         }
-        public Coroutine StartCoroutine(string method) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(method, Engine.Flags, null, Type.EmptyTypes, null).Invoke(this, null));
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
     }
 

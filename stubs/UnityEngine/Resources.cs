@@ -22,12 +22,7 @@ namespace UnityEngine
             if (loaded.TryGetValue(path, out var g)) return g;
             var file = Path.Combine(Root, path + ".json");
             if (!File.Exists(file)) return null;
-            using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-            {
-                Engine.loadingPrefab++;
-                try { g = Build(doc.RootElement); }
-                finally { Engine.loadingPrefab--; }
-            }
+            using (var doc = JsonDocument.Parse(File.ReadAllText(file))) g = Build(doc.RootElement);
             return loaded[path] = g;
         }
         public static T Load<T>(string path) where T : Object => Load(path) as T;
@@ -42,8 +37,7 @@ namespace UnityEngine
         /// <summary>{"name", "tag", "active", "components": {type: {field: value}}, "children": [...]}</summary>
         static GameObject Build(JsonElement e)
         {
-            var g = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject",
-                false, e.TryGetProperty("rect", out var r) && r.GetBoolean());
+            var g = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject", false);
             if (e.TryGetProperty("tag", out var tag)) g.tag = tag.GetString();
             if (e.TryGetProperty("active", out var a)) g.active = a.GetBoolean();
             if (e.TryGetProperty("components", out var comps))
