@@ -97,8 +97,9 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 		realturn = false;
 		stageCount = stagestart;
 
-		// Seeds two entries so that lookbacks like AnswerSheet[Count-2] in bridgeTile and
-		// turningTile have something to read.
+		// Four seed tiles are needed because hurdleTile reads back as far as Count-4.
+		normalTile ();
+		normalTile ();
 		normalTile ();
 		normalTile ();
 

@@ -211,8 +211,19 @@ public class WorldTests
         Assert.Equal("101 102 ", Band(0, 50));
         Assert.Equal("101 102 bridges", Band(1000, 1400));
         Assert.Equal("101 102 104 ", Band(2000, 2400));
-        // From 2500 hurdles join; started below so the first hurdle has four tiles to look back on.
         Assert.Equal("101 102 104 107 ", Band(2400, 2800));
         Assert.Equal("", Band(5000, 5400));
+    }
+
+    [Fact]
+    public void AnEndlessRefillStartingWhereHurdlesJoinHasTilesToLookBackOn()
+    {
+        Play.Launch();
+        var mode = Play.Stage.GetComponent<ChangeMode>();
+        for (int seed = 0; seed < 40; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            Assert.NotEmpty(mode.SetValueNBuildMap(2500 + seed * 50, 2600 + seed * 50));
+        }
     }
 }
