@@ -8,16 +8,14 @@ using UnityEngine.UI;
 
 public static class GameScene
 {
-    public static void Register() => Engine.RegisterScene("game", Build);
-
-    static GameObject Obj(string name, Transform parent = null, bool active = true)
+    internal static GameObject Obj(string name, Transform parent = null, bool active = true)
     {
         var g = new GameObject(name);
         if (parent != null) g.transform.SetParent(parent, false);
         g.SetActive(active);
         return g;
     }
-    static GameObject Ui(string name, Transform parent, bool active = true)
+    internal static GameObject Ui(string name, Transform parent, bool active = true)
     {
         var g = Obj(name, parent, active);
         g.AddComponent<RectTransform>();
@@ -29,7 +27,7 @@ public static class GameScene
         t.text = text;
         return t;
     }
-    static Image Img(string name, Transform parent, bool active = true) => Ui(name, parent, active).AddComponent<Image>();
+    internal static Image Img(string name, Transform parent, bool active = true) => Ui(name, parent, active).AddComponent<Image>();
     static GameObject Model(string name, Transform parent)
     {
         var g = Obj(name, parent);
@@ -44,7 +42,7 @@ public static class GameScene
         return g;
     }
 
-    static void Build()
+    internal static void Build()
     {
         // Saved data first: TextManager writes QuestManager's goals, CharScroller reads both.
         var manager = Obj("GameManager");
@@ -228,6 +226,10 @@ public static class GameScene
             list.world[i] = Ui(i.ToString(), list.ScrollObj.transform);
             Ui("Select", list.world[i].transform).AddComponent<SelectWorld>();
         }
+        // An entry for each character the game has: SelectChar saves its entry's name.
+        var chars = Ui("CharList", canvas).transform;
+        foreach (var prefab in Resources.LoadAll<GameObject>("Characters"))
+            Ui("Select", Ui(prefab.name, chars).transform).AddComponent<SelectChar>();
 
         // The character carousel and its quest boxes.
         var charObj = Ui("CharSelect", canvas);
@@ -340,7 +342,7 @@ public static class GameScene
         var sm = GameObject.Find("StageManager")?.GetComponent<StageMaker>();
         var sb = new StringBuilder();
         sb.AppendLine($"state {MainMenuVariables.MenuState} menu {MainMenuVariables.menuNum}");
-        if (sm == null) return sb.ToString();
+        if (sm == null) return sb.ToString().TrimEnd();
         sb.AppendLine(sm.infinitymode ? $"endless, score {sm.score}"
             : $"world {sm.worldNumber + 1} stage {sm.lastStage[sm.worldNumber] + 1}");
         foreach (Transform panel in GameObject.Find("Canvas").transform)

@@ -170,6 +170,7 @@ public class MenuTests
             Assert.Equal(on ? 0 : 1, AudioListener.volume);
             Assert.Same(on ? b.muted : b.mute, b.muteSprite.GetComponent<Image>().sprite);
             Assert.Equal(on ? .7f : 1f, b.mutebtn.GetComponent<Image>().color.g);
+            Assert.Contains(on ? "sound: clip0 at 0\n" : "sound: clip0 at 0.2", Play.Run("up Canvas/PlayPanel/StartButton"));
         }
     }
 
@@ -221,10 +222,10 @@ public class MenuTests
 
     // J15
     [Fact]
-    public void StoreLinksOpenTheirPagesAndExitQuits()
+    public void StoreLinksOpenTheirPagesAndExitEndsTheProgram()
     {
         Play.Launch();
-        var said = Play.Run(B + "playStoreLike; " + B + "openDodgeInsane; " + B + "openColor; " + B + "ExitGame");
+        var said = Play.Run(B + "playStoreLike; " + B + "openDodgeInsane; " + B + "openColor; " + B + "ExitGame; show");
         var urls = said.Split('\n').Where(l => l.StartsWith("open URL: https://play.google.com/store/apps/details?id="));
         Assert.Equal(3, urls.Distinct().Count());
         Assert.True((bool)Disk("reviewed"));

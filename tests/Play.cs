@@ -12,8 +12,8 @@ public static class Play
     public static StringBuilder Log = new StringBuilder();
     public static string Folder;
 
-    /// <summary>A first launch: new save folder, statics as at process start, scene "game" loaded.</summary>
-    public static StageMaker Launch(string lang = "en_US.UTF-8", Action<string> beforeLoad = null)
+    /// <summary>A first launch: new save folder, statics as at process start, scene "game" (or an example) loaded.</summary>
+    public static StageMaker Launch(string lang = "en_US.UTF-8", Action<string> beforeLoad = null, string scene = "game")
     {
         Folder = Path.Combine(Path.GetTempPath(), "stairs-" + Guid.NewGuid());
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
@@ -26,11 +26,10 @@ public static class Play
         Log.Clear();
         Engine.Output = line => Log.AppendLine(line);
         beforeLoad?.Invoke(Folder);
-        GameScene.Register();
-        Engine.LoadScene("game");
+        Program.Load(scene);
         Engine.Settle();
         Xunit.Assert.DoesNotContain("exception:", Log.ToString());
-        return Stage;
+        return scene == "game" ? Stage : null;
     }
 
     /// <summary>Runs the start's commands, one a line, and returns what they printed; no script may throw.</summary>

@@ -6,14 +6,6 @@ using Xunit;
 
 public class ResourcesTests
 {
-    static void Fresh(Action build)
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "res-" + Guid.NewGuid()));
-        PlayerPrefs.Reload();
-        Engine.RegisterScene("game", build);
-        Engine.LoadScene("game");
-    }
-
     static void AssertMapData(int worlds, int marker)
     {
         for (int w = 0; w < worlds; w++)
@@ -28,18 +20,18 @@ public class ResourcesTests
     [Fact]
     public void MapDataGeneratorsMakeTheirWorldsOnPointerDown()
     {
-        Fresh(() => { new GameObject("cm").AddComponent<ChangeMode>(); new GameObject("cm2").AddComponent<ChangeMode2>(); });
-        Engine.Pointer(GameObject.Find("cm"), "down");
+        Play.Launch();
+        Engine.Pointer(GameObject.Find("StageManager"), "down");
         AssertMapData(5, 97);
-        Engine.LoadScene("game");
-        Engine.Pointer(GameObject.Find("cm2"), "down");
+        // The tools example keeps what ChangeMode2 made through the reload that it asks for.
+        Play.Launch(scene: "tools");
+        Play.Run("down ChangeMode2");
         AssertMapData(3, 99);
     }
 
     [Fact]
     public void ShippedMapDataLoadsAsStageMakerReadsIt()
     {
-        Fresh(() => { });
         var sheet = Resources.Load<GameObject>("MapData/mapdata0").transform.Find("0-1").GetComponent<MapData>().AnswerSheet;
         Assert.NotEmpty(sheet);
         Assert.Equal(97, sheet.Last());
@@ -49,7 +41,7 @@ public class ResourcesTests
     [Fact]
     public void EveryPlaceholderPathLoads()
     {
-        Fresh(() => new GameObject("qm").AddComponent<QuestManager>());
+        Play.Launch();
         var names = QuestManager.CharName.Prepend("default").ToList();
         var paths = names.Select(n => "Characters/" + n).Concat(names.Append("Box").Select(n => "Characters 1/" + n)).Append("ObjectFolder/footprint");
         foreach (var w in new[] { 0, 1, 2, 3, 4, 100 })

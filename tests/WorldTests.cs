@@ -126,13 +126,8 @@ public class WorldTests
         Assert.False(list.world[4].activeSelf);
         Assert.Contains("world 3 stage 1", Play.Run("up Canvas/WorldList/Scroll/2/Select; click StageManager StageMaker loaddd; show"));
         Assert.Contains("world 2 stage 5", Play.Run("click StageManager StageMaker ZButoon 1; click StageManager StageMaker ZSTButoon 4; click StageManager StageMaker loaddd; show"));
-        var pick = new GameObject("Select");
-        pick.transform.SetParent(new GameObject("fox").transform);
-        pick.AddComponent<SelectChar>();
-        Engine.Pointer(pick, "up");
-        Play.Run("click StageManager StageMaker loaddd");
-        Assert.Equal("fox", Play.Stage.player.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh.name);
-        Assert.DoesNotContain("exception", Play.Log.ToString());
+        Assert.Equal(QuestManager.CharName.Length + 1, GameObject.Find("Canvas/CharList").transform.childCount);
+        Assert.Contains("mesh fox", Play.Run("up Canvas/CharList/fox/Select; click StageManager StageMaker loaddd; show PLAYER"));
     }
 
     [Fact]

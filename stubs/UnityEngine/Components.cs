@@ -211,8 +211,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
+        /// <summary>Prints the clip and the volume heard, which AudioListener.volume scales.</summary>
         public void PlayOneShot(AudioClip c, float volumeScale) =>
-            Engine.Print($"sound: {(c == null ? "none" : c.name)} at {volumeScale * volume:0.##}");
+            Engine.Print($"sound: {(c == null ? "none" : c.name)} at {volumeScale * volume * AudioListener.volume:0.##}");
     }
     public static class AudioListener
     {

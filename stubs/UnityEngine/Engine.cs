@@ -18,6 +18,8 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static bool running;
+        /// <summary>Set by Application.Quit: no frame runs after the one that quit.</summary>
+        public static bool Quitting { get; internal set; }
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static object pendingScene;
         static readonly List<Object> destroyQueue = new List<Object>();
@@ -33,9 +35,15 @@ namespace UnityEngine
         /// <summary>Builds the scene at once, then wakes every active component in creation order.</summary>
         public static void LoadScene(object nameOrIndex)
         {
+            Quitting = false;
+            LoadScene(nameOrIndex, false);
+        }
+        /// <summary>A script's load (Application.LoadLevel) keeps what DontDestroyOnLoad marked; the start's drops all.</summary>
+        static void LoadScene(object nameOrIndex, bool keep)
+        {
             var scene = nameOrIndex is int i ? scenes[i] : scenes.First(s => s.name == (string)nameOrIndex);
-            foreach (var g in SceneObjects().Where(g => g.transform.parent == null).ToList()) Kill(g);
-            objects.Clear();
+            foreach (var g in SceneObjects().Where(g => g.transform.parent == null && !(keep && g.kept)).ToList()) Kill(g);
+            objects.RemoveAll(g => g.destroyed);
             destroyQueue.Clear();
             pendingScene = null;
             Input.Clear();
@@ -75,11 +83,11 @@ namespace UnityEngine
             destroyQueue.Clear();
             PlayerPrefs.Save();
             Input.EndFrame();
-            if (pendingScene != null) LoadScene(pendingScene);
+            if (pendingScene != null) LoadScene(pendingScene, true);
         }
         public static void Run(float seconds)
         {
-            for (int i = 0, n = (int)Math.Round(seconds / Time.deltaTime); i < n; i++) Step();
+            for (int i = 0, n = (int)Math.Round(seconds / Time.deltaTime); i < n && !Quitting; i++) Step();
         }
 
         /// <summary>Presses a key: Input.GetKeyDown sees it in the next frame.</summary>

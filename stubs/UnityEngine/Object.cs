@@ -27,6 +27,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, false);
         public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
+        /// <summary>Keeps a root object through the scene loads that scripts ask for.</summary>
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -42,7 +44,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
-        internal bool inScene;
+        internal bool inScene, kept;
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
 

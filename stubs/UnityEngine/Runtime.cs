@@ -88,7 +88,8 @@ namespace UnityEngine
         public static void LoadLevel(string name) => Engine.RequestLoad(name);
         public static void LoadLevel(int index) => Engine.RequestLoad(index);
         public static void OpenURL(string url) => Engine.Print("open URL: " + url);
-        public static void Quit() => Engine.Print("application quit");
+        /// <summary>Ends the program at the end of this frame, as the start's quit does.</summary>
+        public static void Quit() { Engine.Print("application quit"); Engine.Quitting = true; }
 
         static readonly Dictionary<string, SystemLanguage> codes = new Dictionary<string, SystemLanguage>
         {
