@@ -447,9 +447,9 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 WhatIDid[i] = ProgressText;
                 WhatToDo[i] = ProgressName;
                 // Gain is measured against what was left to do; e.g. 0.5 to 0.75 scores
-                // (0.75-0.5)/(1-0.5) = 0.5. A quest already at 1 divides by zero and gives NaN or
-                // infinity.
-                if ((ProgressList[i] - TempProgress[i]) / (1 - TempProgress[i]) > BestAmount)
+                // (0.75-0.5)/(1-0.5) = 0.5. A quest already done is skipped, as 1 minus its progress
+                // is then zero or below.
+                if (TempProgress[i] < 1 && (ProgressList[i] - TempProgress[i]) / (1 - TempProgress[i]) > BestAmount)
                 {
                     BestAmount = (ProgressList[i] - TempProgress[i]) / (1 - TempProgress[i]);
                     BestQuest = i;

@@ -33,10 +33,11 @@ public class GoWhere : MonoBehaviour
             lastZ = nowZ;
             nowZ = GetComponent<Transform>().localRotation.z;
             nowspeed = nowZ - lastZ;
+            // localRotation.z is the sine of half the tilt angle.
             danger = Mathf.Abs(nowZ);
             CheckAdvanced();
             Check();
-            if (danger > Degreelimit / 180)
+            if (danger > Mathf.Sin(Degreelimit * Mathf.Deg2Rad / 2))
             {
                 doit();
             }

@@ -45,6 +45,10 @@ public GameObject PolaroidSprite;
    	_cameraWithRendTexture.gameObject.SetActive(true);
    	for(int i=0; i<2; ++i) { yield return null; }
     RenderTexture.active = _cameraWithRendTexture.targetTexture;
+    if (newTexture) {
+      Destroy(PolaroidSprite.GetComponent<Image>().sprite);
+      Destroy(newTexture);
+    }
     newTexture = new Texture2D(_cameraWithRendTexture.targetTexture.width , _cameraWithRendTexture.targetTexture.height , TextureFormat.ARGB32 , false );
     newTexture.ReadPixels( new Rect(0, 0, _cameraWithRendTexture.targetTexture.width, _cameraWithRendTexture.targetTexture.height), 0, 0 , false);
     newTexture.Apply ();

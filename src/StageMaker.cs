@@ -1518,7 +1518,7 @@ public class StageMaker : MonoBehaviour {
 			break;
 		case 102:
 			mySound.GetComponent<SoundManager> ().MakeSound (2,0.8f);
-			if (worldNumber == 3 && obstacleList [0].transform.GetChild (0).GetComponent<MeshFilter> ().mesh == cactusmesh) {
+			if (worldNumber == 3 && obstacleList [0].transform.GetChild (0).GetComponent<MeshFilter> ().sharedMesh == cactusmesh) {
 				UserInformation.cactuscount++;
 				PPSerialization.Save ("cactuscount", UserInformation.cactuscount);
 			}

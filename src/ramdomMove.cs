@@ -37,7 +37,7 @@ public class ramdomMove : MonoBehaviour
                 {
                     turn(0.2f);
                     anim.SetTrigger("walk");
-                    rb.velocity = new Vector3(0, 0, 3);
+                    rb.velocity = tr.rotation * new Vector3(0, 0, 3);
                     yield return new WaitForSeconds(anim.runtimeAnimatorController.animationClips[1].length / JumpLenght);
                     adj();
                 }

@@ -88,6 +88,10 @@ public class surveyManager: MonoBehaviour{
 		PPSerialization.Save ("isPaused", isPaused);
 	}
 	void OnApplicationPause(bool pauseStatus){
+		// Only leaving sets the exit time; the call on coming back must not overwrite it.
+		if (!pauseStatus) {
+			return;
+		}
 		exitTime = 0f;
 		exitTime += 3600 * DateTime.Now.Hour;
 		exitTime += 60 * DateTime.Now.Minute;
@@ -152,8 +156,8 @@ public class surveyManager: MonoBehaviour{
 			}
 		} else {
 			output += "*,playTime";
-			// Only the first 100 sessions' play time is exported.
-			for (int i = 0; i < 100; i++) {
+			// Only the first 100 sessions' play time is exported; sessions are numbered from 1.
+			for (int i = 1; i <= 100; i++) {
 				float temp = PPSerialization.floatLoad ("playTime" + i.ToString ());
 				output += "," + Mathf.RoundToInt(temp).ToString ();
 
@@ -161,15 +165,15 @@ public class surveyManager: MonoBehaviour{
 			output += ",";
 			int tpd1 = PPSerialization.intLoad ("TimesOpened");
 			output += "*,AdCount";
-			// Session sections run up to the current TimesOpened, so their length grows with
+			// Session sections run from 1 up to the current TimesOpened, so their length grows with
 			// launches.
-			for (int i = 0; i < tpd1; i++) {
+			for (int i = 1; i <= tpd1; i++) {
 				int a = PPSerialization.intLoad ("AdCount" + (i).ToString ());
 				output += "," + a.ToString ();
 			}
 			output += ",";
 			output += "*,LastState";
-			for (int i = 0; i < tpd1; i++) {
+			for (int i = 1; i <= tpd1; i++) {
 				// "N" marks a session without a saved state.
 				string temp = "N";
 				if (PlayerPrefs.HasKey ("LastState" + i.ToString ())) {
@@ -179,14 +183,14 @@ public class surveyManager: MonoBehaviour{
 			}
 			output += ",";
 			output += "*,InfCount";
-			for (int i = 0; i < tpd1; i++) {
+			for (int i = 1; i <= tpd1; i++) {
 				int b = 0;
 				b = PPSerialization.intLoad ("InfCount" + (i).ToString ());
 				output += "," + b;
 			}
 			output += ",";
 			output += "*,WarpAdStart";
-			for (int i = 0; i < tpd1; i++) {
+			for (int i = 1; i <= tpd1; i++) {
 				int b = 0;
 				b = PPSerialization.intLoad ("WarpAdStart" + (i).ToString ());
 				output += "," + b;

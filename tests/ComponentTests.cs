@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -263,8 +264,15 @@ public class ComponentTests
         Assert.Equal(2, animal.speed);
         Assert.NotEmpty(animal.triggers);
         Assert.All(animal.triggers, t => Assert.Equal("walk", t));
-        Assert.Equal(new Vector3(0, 0, 3), animal.GetComponent<Rigidbody>().velocity);
         Assert.Equal(0, animal.transform.eulerAngles.y % 90);
+        // It walks the way it faces, after its turns too.
+        var facings = new HashSet<float>();
+        for (int i = 0; i < 150; i++, Engine.Step())
+        {
+            facings.Add(Mathf.Round(animal.transform.eulerAngles.y));
+            Assert.Equal(animal.transform.rotation * new Vector3(0, 0, 3), animal.GetComponent<Rigidbody>().velocity);
+        }
+        Assert.True(facings.Count > 1);
         NoException();
     }
 

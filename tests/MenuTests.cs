@@ -241,7 +241,7 @@ public class MenuTests
         Play.Run(B + "StartGame; wait 1; left; wait 0.1");
         Assert.InRange((float)Disk("playTime" + n), 0.9f, 1.2f);
         var said = Play.Run("click GameManager surveyManager exportstring 1");
-        Assert.Contains("clipboard: *,playTime" + string.Concat(Enumerable.Repeat(",0", n)) + ",1,", said);
+        Assert.Contains("clipboard: *,playTime" + string.Concat(Enumerable.Repeat(",0", n - 1)) + ",1,", said);
     }
 
     [Fact]
@@ -253,6 +253,8 @@ public class MenuTests
         {
             Engine.ApplicationEvent("OnApplicationPause", true);
             surveyManager.exitTime -= away;
+            // Coming back, the pause call with false comes before the focus.
+            Engine.ApplicationEvent("OnApplicationPause", false);
             Engine.ApplicationEvent("OnApplicationFocus", true);
             Assert.Equal(count, Disk("TimesOpened"));
         }
@@ -276,6 +278,7 @@ public class MenuTests
         Assert.Equal("playTime AdCount LastState InfCount WarpAdStart", string.Join(" ", s.Select(x => x[0])));
         int n = surveyManager.TimesOpened;
         Assert.Equal(new[] { 101, n + 1, n + 1, n + 1, n + 1 }, s.Select(x => x.Length));
-        Assert.Equal("N", s[2][1]);
+        // Sessions are numbered from 1: the last value is the current session's.
+        Assert.Equal("Try0-0", s[2][n]);
     }
 }
