@@ -151,7 +151,7 @@ public class ComponentTests
         Play.Run("up Canvas/ActivateObject; wait 0.1");
         Assert.True(target.activeSelf);
 
-        // J25: 15 frames toward 1.3 panel heights, then the panel hides.
+        // 15 frames toward 1.3 panel heights, then the panel hides.
         Play.Run("click Canvas/Panel UILogoPanel WaitAndPull; wait 0.4333");
         Near(130 * (1 - Mathf.Pow(0.9f, 15)), At("Canvas/Panel").y);
         Play.Run("wait 0.0333");

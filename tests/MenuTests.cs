@@ -16,7 +16,6 @@ public class MenuTests
     static string[][] Sections(string s) =>
         s.Split("*,", StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(',', StringSplitOptions.RemoveEmptyEntries)).ToArray();
 
-    // J11
     [Fact]
     public void CarouselSnapsToAQuestBoxClaimsItsRewardAndSelectsACharacter()
     {
@@ -83,7 +82,6 @@ public class MenuTests
         Assert.False(Chars.EndQuestPop.activeSelf);
     }
 
-    // J12
     [Fact]
     public void LanguagePanelOpensAndEachSetMethodRelabelsSavesAndClosesIt()
     {
@@ -114,7 +112,7 @@ public class MenuTests
         Assert.Equal("Clear 1-5", QuestManager.QuestObjective[0]);
     }
 
-    // J1: the language a first launch takes from the system.
+    // The language a first launch takes from the system.
     [Fact]
     public void UnknownSystemLanguageFallsBackToEnglishAndChineseSimplifiedToChinese()
     {
@@ -148,7 +146,6 @@ public class MenuTests
         }
     }
 
-    // J13
     [Fact]
     public void SavedMuteSilencesTheGameAtStart()
     {
@@ -174,7 +171,6 @@ public class MenuTests
         }
     }
 
-    // J14
     [Fact]
     public void MenuButtonsMoveBetweenMenusAndShowOrHidePanels()
     {
@@ -220,7 +216,6 @@ public class MenuTests
         Assert.False(MainMenuVariables.clear);
     }
 
-    // J15
     [Fact]
     public void StoreLinksOpenTheirPagesAndExitEndsTheProgram()
     {
@@ -232,7 +227,6 @@ public class MenuTests
         Assert.EndsWith("application quit", said.Trim());
     }
 
-    // J19
     [Fact]
     public void PlayTimeIsSavedForTheSessionAndExportedToTheClipboard()
     {

@@ -50,7 +50,7 @@ public class StageTests
     [Fact]
     public void PlayingAStageStartsAtItsFlagCountsStepsAndTheRisingWaterEndsIt()
     {
-        // World index 1 at saved stage 4 (stage 5), world 0 saved at 7: the start flag reads 05 (issue 5).
+        // World index 1 at saved stage 4 (stage 5), world 0 saved at 7: the start flag reads 05.
         var sm = Begin(1, 4, () => PPSerialization.Save("lastStage0", 7));
         Assert.Equal("05", FlagDigits());
         float water = sm.water.transform.position.y;
