@@ -53,7 +53,6 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 	/// itself.
 	/// </summary>
 	public List<int> SetValueNBuildMap(int stagestart, int goal){
-		List<int> Asheet = new List<int>();
 		Trend_hillHeight = new List<Vector2> () {
 			new Vector2(0,0), 
 			new Vector2(10,10), 
@@ -104,19 +103,18 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 		normalTile ();
 
 		while (stageCount<goal) {
-			int limit = AnswerSheet.Count;
-			float Opecent= LerpFloat (Trend_objectPercent);
-			float url = LerpFloat (Trend_turnWeight);
-			float Cowt = LerpFloat (Trend_chickenWeight);
-			float Bwt = LerpFloat (Trend_bridgeWeight);
-			int urnLimit = LerpInt (Trend_lineLimit);
-			int llimit = LerpInt (Trend_normalLimit);
-			float he = LerpFloat (Trend_hillHeight);
-			float mix = Cowt + Bwt;
-			if (urnLimit < lineCount) {
+			float objectPercent= LerpFloat (Trend_objectPercent);
+			float turnWeight = LerpFloat (Trend_turnWeight);
+			float chickenWeight = LerpFloat (Trend_chickenWeight);
+			float bridgeWeight = LerpFloat (Trend_bridgeWeight);
+			int lineLimit = LerpInt (Trend_lineLimit);
+			int normalLimit = LerpInt (Trend_normalLimit);
+			float hillHeight = LerpFloat (Trend_hillHeight);
+			float totalWeight = chickenWeight + bridgeWeight;
+			if (lineLimit < lineCount) {
 				turningTile ();
-			} else if (llimit < normalCount || UnityEngine.Random.Range (0.0f, 100.0f) < Mathf.Max (20, Opecent)) {
-				if (UnityEngine.Random.Range (0.0f, 100.0f) < url) {
+			} else if (normalLimit < normalCount || UnityEngine.Random.Range (0.0f, 100.0f) < Mathf.Max (20, objectPercent)) {
+				if (UnityEngine.Random.Range (0.0f, 100.0f) < turnWeight) {
 					turningTile ();
 				} else if (stageCount < 50) {
 					if (cointoss (0.4f)) {
@@ -180,8 +178,8 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 
 
 		for (int i = 0; i < 5; i++) {
-			List<int> Temaspe = new List<int> ();
-			int num = 0;
+			List<int> stageSheet = new List<int> ();
+			int stage = 0;
 			this.modNum = i;
 			switch (modNum) {
 			case 0:
@@ -338,36 +336,36 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 
 
 
-			GameObject tt = new GameObject ();
-			tt.name = "mapdata" + modNum;
+			GameObject parent = new GameObject ();
+			parent.name = "mapdata" + modNum;
 			// Each stage in the sheet ends with a 97, which StageFinish writes. BuildMap writes
 			// exactly WorldLength of them, so this loop consumes one stage per pass, marker
 			// included.
 			for (int count = 0; count < WorldLength; count++) {
-				Temaspe.Clear ();
+				stageSheet.Clear ();
 				// The tiles after the last 97 stay in AnswerSheet. The next BuildMap clears them.
 				while (AnswerSheet [0] != 97) {
-					Temaspe.Add (AnswerSheet [0]);
+					stageSheet.Add (AnswerSheet [0]);
 					AnswerSheet.RemoveAt (0);
 				}
-				Temaspe.Add (AnswerSheet [0]);
+				stageSheet.Add (AnswerSheet [0]);
 				AnswerSheet.RemoveAt (0);
 				GameObject stageObj = new GameObject ();
-				stageObj.name = modNum + "-" + num;
-				num++;
+				stageObj.name = modNum + "-" + stage;
+				stage++;
 				MapData map = stageObj.AddComponent<MapData> ();
-				map.AnswerSheet = new List<int> (Temaspe);
-				// ttrr[0] is the initial false. Entry i holds the turn parity at the start of
+				map.AnswerSheet = new List<int> (stageSheet);
+				// stageTurned[0] is the initial false. Entry i holds the turn parity at the start of
 				// stage i.
-				map.turned = ttrr [num - 1];
-				stageObj.transform.SetParent (tt.transform);
+				map.turned = stageTurned [stage - 1];
+				stageObj.transform.SetParent (parent.transform);
 			}
 			// Writes two identical "World" objects that carry the per-world settings rather than
 			// stage tiles.
 			for (int count = 0; count < 2; count++) {
-				GameObject Tempobj = new GameObject ();
-				Tempobj.name = "World" + modNum ;
-				MapData map = Tempobj.AddComponent<MapData> ();
+				GameObject worlddata = new GameObject ();
+				worlddata.name = "World" + modNum ;
+				MapData map = worlddata.AddComponent<MapData> ();
 				map.cps = new List<Vector2> (Trend_cps);
 				map.WorldLength = WorldLength;
 				// This assigns the list reference, not a copy. Each world case assigns a new list,
@@ -407,14 +405,14 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 	int LerpInt(List<Vector2> v2 ){
 		return Mathf.RoundToInt(LerpFloat (v2));
 	}
-	List<bool> ttrr;
+	List<bool> stageTurned;
 	/// <summary>
-	/// Generates a whole world into AnswerSheet. dkdk picks which tile types the world can use, and
+	/// Generates a whole world into AnswerSheet. mode picks which tile types the world can use, and
 	/// each world adds a type to the one before.
 	/// </summary>
-	public void BuildMap(int dkdk){
-		ttrr = new List<bool>();
-		ttrr.Add (false);
+	public void BuildMap(int mode){
+		stageTurned = new List<bool>();
+		stageTurned.Add (false);
 		normalCount = 0;
 		lineCount=0;
 		walkCount = 0;
@@ -429,34 +427,33 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 		normalTile ();
 		normalTile ();
 		while (stageCount<WorldLength) {
-			int limit = AnswerSheet.Count;
-			float Opecent= LerpFloat (Trend_objectPercent);
-			float url = LerpFloat (Trend_turnWeight);
-			float Cowt = LerpFloat (Trend_chickenWeight);
-			float Bwt = LerpFloat (Trend_bridgeWeight);
-			int urnLimit = LerpInt (Trend_lineLimit);
-			int llimit = LerpInt (Trend_normalLimit);
+			float objectPercent= LerpFloat (Trend_objectPercent);
+			float turnWeight = LerpFloat (Trend_turnWeight);
+			float chickenWeight = LerpFloat (Trend_chickenWeight);
+			float bridgeWeight = LerpFloat (Trend_bridgeWeight);
+			int lineLimit = LerpInt (Trend_lineLimit);
+			int normalLimit = LerpInt (Trend_normalLimit);
 			// Tile budget of the current stage, compared against walkCount.
-			float worldlength = LerpInt (Trend_stageLength);
-			float he = LerpFloat (Trend_hillHeight);
+			float stageLength = LerpInt (Trend_stageLength);
+			float hillHeight = LerpFloat (Trend_hillHeight);
 			// The hill bonus to the object chance applies only in the middle 40 to 60 percent of a
 			// stage. Example: with a length of 60, that is walkCount 25 to 35.
-			if(walkCount/worldlength>0.4f&walkCount/worldlength<0.6f){
+			if(walkCount/stageLength>0.4f&walkCount/stageLength<0.6f){
 			}else{
-				he = 0.00f;
+				hillHeight = 0.00f;
 			}
-			float mix = Cowt + Bwt;
-			if (walkCount < worldlength) {
+			float totalWeight = chickenWeight + bridgeWeight;
+			if (walkCount < stageLength) {
 				// A straight run longer than the line limit forces a turn. turningTile resets
 				// lineCount to 0.
-				if (urnLimit < lineCount) {
+				if (lineLimit < lineCount) {
 					turningTile ();
 				}
-				else if (llimit < normalCount || UnityEngine.Random.Range (0.0f, 100.0f) < Opecent+he) {
-					if (UnityEngine.Random.Range (0.0f, 100.0f) < url) {
+				else if (normalLimit < normalCount || UnityEngine.Random.Range (0.0f, 100.0f) < objectPercent+hillHeight) {
+					if (UnityEngine.Random.Range (0.0f, 100.0f) < turnWeight) {
 						turningTile ();
 					} else {
-						switch (dkdk) {
+						switch (mode) {
 						// Chained cointoss calls with 1/2 and then 1 give each option an equal
 						// share. The later worlds use 1/n, 1/(n-1), down to 1 for the same effect.
 						case 0://Sanctuary :: normal , obstacle, wall
@@ -468,13 +465,13 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 								} else {
 									bridgeTile (UnityEngine.Random.Range (2, 6));
 								}
-								mix -= Bwt;
+								totalWeight -= bridgeWeight;
 							} else if (cointoss (1.0f)) {
 								obstacleTile ();
 								if (UnityEngine.Random.Range (0.0f, 1.0f) < 0.05f) {
 									obstacleTile (UnityEngine.Random.Range (2, 4));
 								}
-								mix -= Cowt;
+								totalWeight -= chickenWeight;
 							}
 							break;
 						case 1://Forest Galaxy :: normal , obstacle, wall , raisebox//
@@ -484,13 +481,13 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 								} else {
 									bridgeTile (UnityEngine.Random.Range (2, 6));
 								}
-								mix -= Bwt;
+								totalWeight -= bridgeWeight;
 							} else if (cointoss (0.5f)) {
 								obstacleTile ();
 								if (UnityEngine.Random.Range (0.0f, 1.0f) < 0.1f) {
 									obstacleTile (UnityEngine.Random.Range (2, 4));
 								}
-								mix -= Cowt;
+								totalWeight -= chickenWeight;
 							} else if (cointoss (1.0f)) {
 								raiseboxTile ();
 							}
@@ -502,13 +499,13 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 								} else {
 									bridgeTile (UnityEngine.Random.Range (2, 6));
 								}
-								mix -= Bwt;
+								totalWeight -= bridgeWeight;
 							} else if (cointoss (1.0f / 3)) {
 								obstacleTile ();
 								if (UnityEngine.Random.Range (0.0f, 1.0f) < 0.1f) {
 									obstacleTile (UnityEngine.Random.Range (2, 4));
 								}
-								mix -= Cowt;
+								totalWeight -= chickenWeight;
 							} else if (cointoss (0.5f)) {
 								doorTile ();
 							} else if (cointoss (1.0f)) {
@@ -522,13 +519,13 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 								} else {
 									bridgeTile (UnityEngine.Random.Range (2, 6));
 								}
-								mix -= Bwt;
+								totalWeight -= bridgeWeight;
 							} else if (cointoss (0.25f)) {
 								obstacleTile ();
 								if (UnityEngine.Random.Range (0.0f, 1.0f) < 0.1f) {
 									obstacleTile (UnityEngine.Random.Range (2, 4));
 								}
-								mix -= Cowt;
+								totalWeight -= chickenWeight;
 							} else if (cointoss (1.0f / 3)) {
 								doorTile ();
 							} else if (cointoss (0.5f)) {
@@ -546,13 +543,13 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 								} else {
 									bridgeTile (UnityEngine.Random.Range (2, 6));
 								}
-								mix -= Bwt;
+								totalWeight -= bridgeWeight;
 							} else if (cointoss (0.2f)) {
 								obstacleTile ();
 								if (UnityEngine.Random.Range (0.0f, 1.0f) < 0.1f) {
 									obstacleTile (UnityEngine.Random.Range (2, 4));
 								}
-								mix -= Cowt;
+								totalWeight -= chickenWeight;
 							} else if (cointoss (0.25f)) {
 								doorTile ();
 							} else if (cointoss (1.0f / 3)) {
@@ -569,7 +566,7 @@ public class ChangeMode : MonoBehaviour,IPointerDownHandler {
 					normalTile ();
 				}
 			} else {
-				ttrr.Add (realturn);
+				stageTurned.Add (realturn);
 				stageCount += 1;
 				StageFinish ();
 				normalTile ();

@@ -53,7 +53,6 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
     /// </summary>
     public List<int> SetValueNBuildMap(int stagestart, int goal)
     {
-        List<int> ret = new List<int>();
         Trend_hillHeight = new List<Vector2>
         { 
             new Vector2(0f, 0f),
@@ -120,22 +119,21 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
         // two entries to read.
         while (stageCount < goal)
         {
-            int beforehave = AnswerSheet.Count;
-            float objectper = LerpFloat(Trend_objectPercent);
-            float tw = LerpFloat(Trend_turnWeight);
-            float cw = LerpFloat(Trend_chickenWeight);
-            float bw = LerpFloat(Trend_bridgeWeight);
-            int limit = LerpInt(Trend_lineLimit);
-            int normallimit = LerpInt(Trend_normalLimit);
-            float heightper = LerpFloat(Trend_hillHeight);
-            float totalobbes = cw + bw;
-            if (limit < lineCount)
+            float objectPercent = LerpFloat(Trend_objectPercent);
+            float turnWeight = LerpFloat(Trend_turnWeight);
+            float chickenWeight = LerpFloat(Trend_chickenWeight);
+            float bridgeWeight = LerpFloat(Trend_bridgeWeight);
+            int lineLimit = LerpInt(Trend_lineLimit);
+            int normalLimit = LerpInt(Trend_normalLimit);
+            float hillHeight = LerpFloat(Trend_hillHeight);
+            float totalWeight = chickenWeight + bridgeWeight;
+            if (lineLimit < lineCount)
             {
                 turningTile();
             }
-            else if (normallimit < normalCount || Random.Range(0f, 100f) < Mathf.Max(20f, objectper))
+            else if (normalLimit < normalCount || Random.Range(0f, 100f) < Mathf.Max(20f, objectPercent))
             {
-                if (Random.Range(0f, 100f) < tw)
+                if (Random.Range(0f, 100f) < turnWeight)
                 {
                     turningTile();
                 }
@@ -491,47 +489,46 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
         normalTile();
         while (stageCount < WorldLength)
         {
-            int beforehave = AnswerSheet.Count;
-            float objectper = LerpFloat(Trend_objectPercent);
-            float tw = LerpFloat(Trend_turnWeight);
-            float cw = LerpFloat(Trend_chickenWeight);
-            float bw = LerpFloat(Trend_bridgeWeight);
-            int limit = LerpInt(Trend_lineLimit);
-            int normallimit = LerpInt(Trend_normalLimit);
+            float objectPercent = LerpFloat(Trend_objectPercent);
+            float turnWeight = LerpFloat(Trend_turnWeight);
+            float chickenWeight = LerpFloat(Trend_chickenWeight);
+            float bridgeWeight = LerpFloat(Trend_bridgeWeight);
+            int lineLimit = LerpInt(Trend_lineLimit);
+            int normalLimit = LerpInt(Trend_normalLimit);
             // The value is rounded to an int before the division above, so stage length is a whole
             // number of tiles. A length of 0 would make both ratios infinite or NaN.
-            float piececount = LerpInt(Trend_stageLength);
-            float hillheight = LerpFloat(Trend_hillHeight);
+            float stageLength = LerpInt(Trend_stageLength);
+            float hillHeight = LerpFloat(Trend_hillHeight);
             // Hill height only adds to the object chance in the middle 40% to 60% of a stage. For
-            // example, with piececount 100, walkCount 50 gives 0.5 and keeps hillheight, while
+            // example, with stageLength 100, walkCount 50 gives 0.5 and keeps hillHeight, while
             // walkCount 30 zeroes it.
-            if ((walkCount / piececount > 0.4f) & (walkCount / piececount < 0.6f))
+            if ((walkCount / stageLength > 0.4f) & (walkCount / stageLength < 0.6f))
             {
 
             }
             else
             {
-                hillheight = 0;
+                hillHeight = 0;
             }
-            float totalobbes = cw + bw;
+            float totalWeight = chickenWeight + bridgeWeight;
             // A stage keeps adding tiles until walkCount reaches the length taken from
             // Trend_stageLength. Only the else branch advances stageCount, so each stage ends with
             // exactly one StageFinish.
-            if (walkCount < piececount)
+            if (walkCount < stageLength)
             {
-                // Once more than limit tiles have gone by without a turn, a turn is forced so
+                // Once more than lineLimit tiles have gone by without a turn, a turn is forced so
                 // straight runs stay bounded.
-                if (limit < lineCount)
+                if (lineLimit < lineCount)
                 {
                     turningTile();
                 }
-                else if (normallimit < normalCount || Random.Range(0f, 100f) < objectper + hillheight)
+                else if (normalLimit < normalCount || Random.Range(0f, 100f) < objectPercent + hillHeight)
                 {
-                    if (Random.Range(0f, 100f) < tw)
+                    if (Random.Range(0f, 100f) < turnWeight)
                     {
                         turningTile();
                     }
-                    else if (Random.Range(0f, 1f) < (bw / totalobbes))
+                    else if (Random.Range(0f, 1f) < (bridgeWeight / totalWeight))
                     {
                         //ブリッジ
                         if ((Random.Range(0f, 1f) < 0.8f) || stageCount < UnlockPattern[1])
@@ -542,9 +539,9 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
                         {
                             bridgeTile(Random.Range(2, 6));
                         }
-                        totalobbes -= bw;
+                        totalWeight -= bridgeWeight;
                     }
-                    else if (Random.Range(0f, 1f) < (cw / totalobbes))
+                    else if (Random.Range(0f, 1f) < (chickenWeight / totalWeight))
                     {
                         if (Random.Range(0f, 1f) < 0.1f)
                         {
@@ -562,7 +559,7 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
                         {
                             doorTile();
                         }
-                        totalobbes -= cw;
+                        totalWeight -= chickenWeight;
                     }
                 }
                 else
@@ -696,7 +693,6 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
         {
             normalTile();
         }
-        walkCount = walkCount;
         // A turn restarts the straight-line run, which is what Trend_lineLimit bounds.
         lineCount = 0;
         normalCount = 0;
