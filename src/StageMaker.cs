@@ -82,9 +82,8 @@ public class StageMaker : MonoBehaviour {
 	/// appends them.
 	/// </summary>
 	void AddAnswers1(int k){
-		int oldscore = Mathf.RoundToInt (score);
-		int newscore = oldscore + k;
-		List<int> newAnswerSheet = GetComponent<ChangeMode> ().SetValueNBuildMap (Mathf.RoundToInt (score), newscore);
+		int newscore = score + k;
+		List<int> newAnswerSheet = GetComponent<ChangeMode> ().SetValueNBuildMap (score, newscore);
 		foreach (int ans in newAnswerSheet) {
 			AnswerSheet.Add (ans);
 		}
@@ -132,7 +131,7 @@ public class StageMaker : MonoBehaviour {
 
 	public void warp(){
 		warpPopup.SetActive (false);
-		StartCoroutine (infinityWarp (Mathf.RoundToInt(200f)));
+		StartCoroutine (infinityWarp (200));
 	}
 
 	/// <summary>
@@ -277,7 +276,6 @@ public class StageMaker : MonoBehaviour {
 			recordPanel.SetActive (false);
 		}
 		score = 0;
-		float sdd = 50f;
 		// Endless speed curve: score to taps per second, read by moveWaterInf, e.g. score 375
 		// gives about 6.75.
 		InfinityCPS = new List<Vector2>(){
@@ -481,7 +479,7 @@ public class StageMaker : MonoBehaviour {
 			moveAnim = null;
 			Destroy (player);	
 		}
-		player = Instantiate (Resources.Load<GameObject>("Characters/"+UserInformation.nowCharacter)) as GameObject;
+		player = Instantiate (Resources.Load<GameObject>("Characters/"+UserInformation.nowCharacter));
 		player.name = "PLAYER";
 		playerAnimator = player.GetComponent<Animator> ();
 	}
@@ -542,16 +540,15 @@ public class StageMaker : MonoBehaviour {
 	public void PrepareResources(GameObject[] glist, string directory){
 		GameObject src = Resources.Load (directory) as GameObject;
 		for(int i=0;i<glist.Length;i++){
-			glist[i] = Instantiate (src) as GameObject;
+			glist[i] = Instantiate (src);
 		}	
 	}
 	public void PrepareResources_array(GameObject[] glist, string directory){
 		GameObject[] srcArray = Resources.LoadAll<GameObject> (directory);
-		int ll = srcArray.Length;
 		for(int i=0;i<glist.Length;i++){
 			// Each pool slot gets a random prefab from the folder, so the mix is fixed when the
 			// pool is built.
-			glist[i] = Instantiate(srcArray[Random.Range(0,ll)]) as GameObject;
+			glist[i] = Instantiate(srcArray[Random.Range(0,srcArray.Length)]);
 		}
 	}
 
@@ -633,13 +630,13 @@ public class StageMaker : MonoBehaviour {
 					endingBlockmade = true;
 					if(!turned){
 						if (endingBlock == null) {
-							endingBlock = Instantiate (Resources.Load<GameObject> ("world"+worldNumber.ToString()+"/ending"), lastPosition + new Vector3 (4.75f, -0.25f, 0f), Quaternion.Euler (new Vector3 (0f, 0f, 0f))) as GameObject;	
+							endingBlock = Instantiate (Resources.Load<GameObject> ("world"+worldNumber.ToString()+"/ending"), lastPosition + new Vector3 (4.75f, -0.25f, 0f), Quaternion.Euler (new Vector3 (0f, 0f, 0f)));	
 						}else{
 							endingBlock.SetActive(true);
 						}
 					}else{
 						if (endingBlock == null) {
-							endingBlock = Instantiate (Resources.Load<GameObject> ("world"+worldNumber.ToString()+"/ending"), lastPosition + new Vector3 (0f, -0.25f, 4.75f), Quaternion.Euler (new Vector3 (0f, -90f, 0f))) as GameObject;	
+							endingBlock = Instantiate (Resources.Load<GameObject> ("world"+worldNumber.ToString()+"/ending"), lastPosition + new Vector3 (0f, -0.25f, 4.75f), Quaternion.Euler (new Vector3 (0f, -90f, 0f)));	
 						}else{
 							endingBlock.SetActive(true);
 						}
@@ -750,7 +747,6 @@ public class StageMaker : MonoBehaviour {
 				int ln = 7;
 				// ln = 7 gives 2*7+1 = 15 rail pieces centred on lastPosition; the centre piece
 				// becomes nowTile and the next step follows from it.
-				GameObject[] MyCKEN = new GameObject[10];
 				GameObject tt = (GameObject)Instantiate (Resources.Load ("Train"));
 				tt.transform.position = lastPosition;
 				if (!turned) {
@@ -934,7 +930,7 @@ public class StageMaker : MonoBehaviour {
 		int forward3 = 60;
 		while(CloudDist < forward7){
 			if(CoinToss(0.3f) & !clouded[0]){
-				GameObject cl = (GameObject)Instantiate(cloud[Random.Range(0,cloud.Count)]);
+				GameObject cl = Instantiate(cloud[Random.Range(0,cloud.Count)]);
 				cl.transform.position = tileList[CloudDist] + new Vector3(-1.5f, Random.Range(0f, 1f), Random.Range(0.5f, 1f));
 				CloudList.Add(cl);
 				clouded[0] = true;
@@ -942,7 +938,7 @@ public class StageMaker : MonoBehaviour {
 				clouded[0] = false;
 			}
 			if(CoinToss(0.3f) & !clouded[1]){
-				GameObject cl = (GameObject)Instantiate(cloud[Random.Range(0,cloud.Count)]);
+				GameObject cl = Instantiate(cloud[Random.Range(0,cloud.Count)]);
 				cl.transform.position = tileList[CloudDist] + new Vector3(1.5f, Random.Range(-0.4f, option.hps), Random.Range(-1.5f, -1f));
 				CloudList.Add(cl);
 				clouded[1] = true;
@@ -992,7 +988,7 @@ public class StageMaker : MonoBehaviour {
 
 	void playerSplash(){
 		if (player.transform.position.y < water.transform.position.y & !splashed) {
-			mySound.GetComponent<SoundManager> ().MakeSound (3, 1f);
+			mySound.MakeSound (3, 1f);
 			splashed = true;
 		}
 	}
@@ -1062,10 +1058,10 @@ public class StageMaker : MonoBehaviour {
 				playerAnimator.SetTrigger ("JumpDie");
 				MakeObjectPhysics (player);
 				player.GetComponent<Rigidbody> ().useGravity = false;
-				CapsuleCollider cc = player.transform.GetChild (0).gameObject.AddComponent<CapsuleCollider> ();
+				player.transform.GetChild (0).gameObject.AddComponent<CapsuleCollider> ();
 				break;
 			case 102: //Chick
-				mySound.GetComponent<SoundManager> ().MakeSound (2, 0.8f);
+				mySound.MakeSound (2, 0.8f);
 				MeshCollider mc1 = player.transform.GetChild (0).gameObject.AddComponent<MeshCollider> ();
 				mc1.convex = true;
 				if (!playerTurned) {
@@ -1113,7 +1109,7 @@ public class StageMaker : MonoBehaviour {
 				Rigidbody rigid3 = player.AddComponent<Rigidbody> ();
 				rigid3.useGravity = false;
 				rigid3.drag = 0f;
-				BoxCollider bc3 = player.AddComponent<BoxCollider> ();
+				player.AddComponent<BoxCollider> ();
 				break;
 			case 107: //Hurdle
 				MeshCollider mcph = player.transform.GetChild (0).gameObject.AddComponent<MeshCollider> ();
@@ -1248,7 +1244,7 @@ public class StageMaker : MonoBehaviour {
 			PPSerialization.Save ("LastState" + surveyManager.TimesOpened.ToString (), "FailInf");
 			int k = PPSerialization.intLoad ("InfIdx");
 			int prev = PPSerialization.intLoad ("InfScore" + k.ToString ());
-			PPSerialization.Save ("InfScore" + k.ToString (), Mathf.RoundToInt(score));
+			PPSerialization.Save ("InfScore" + k.ToString (), score);
 			PPSerialization.Save ("InfIdx", k + 1);
 		}
 
@@ -1277,7 +1273,7 @@ public class StageMaker : MonoBehaviour {
 				moveAnim ();
 			}
 			tileList.RemoveAt (0);
-			mySound.GetComponent<SoundManager> ().MakeSound (10, 1f);
+			mySound.MakeSound (10, 1f);
 		}
 		CloudDist--;
 	}
@@ -1311,7 +1307,7 @@ public class StageMaker : MonoBehaviour {
 			PPSerialization.Save ("LastState" + surveyManager.TimesOpened.ToString (), "Fin" + worldNumber.ToString () + "-" + lastStage[worldNumber].ToString ());
 			player.transform.position = tileList [0];
 			tileList.RemoveAt (0);
-			mySound.GetComponent<SoundManager>().MakeSound(1,1f);
+			mySound.MakeSound(1,1f);
 			// Medal speed = steps in this stage / elapsed time; e.g. 60 steps in 10 s is 6 taps
 			// per second.
 			float cpsget = AnswerSheetLength [0]/GameTime;
@@ -1506,18 +1502,18 @@ public class StageMaker : MonoBehaviour {
 				playerAnimator.SetTrigger ("LTurn");
 				player.transform.eulerAngles = new Vector3 (0, -90, 0);
 			}
-			mySound.GetComponent<SoundManager> ().MakeSound (4,1f);
+			mySound.MakeSound (4,1f);
 			break;
 		case 101:
 			UserInformation.laddercount++;
 			PPSerialization.Save ("laddercount", UserInformation.laddercount);
-			mySound.GetComponent<SoundManager> ().MakeSound (5,1f);
+			mySound.MakeSound (5,1f);
 			PMPM.MakeLadderParticle (tileList [0] - new Vector3 (0f, 0.5f, 0f));
 			obstacleList [0].GetComponent<Animator> ().SetTrigger ("action");
 			obstacleList.RemoveAt (0);
 			break;
 		case 102:
-			mySound.GetComponent<SoundManager> ().MakeSound (2,0.8f);
+			mySound.MakeSound (2,0.8f);
 			if (worldNumber == 3 && obstacleList [0].transform.GetChild (0).GetComponent<MeshFilter> ().sharedMesh == cactusmesh) {
 				UserInformation.cactuscount++;
 				PPSerialization.Save ("cactuscount", UserInformation.cactuscount);
@@ -1568,7 +1564,7 @@ public class StageMaker : MonoBehaviour {
 		case 104: //Pop
 			if (obstacleList [0] != null) {
 				obstacleList [0].GetComponent<Animator> ().SetTrigger ("action");
-				mySound.GetComponent<SoundManager> ().MakeSound (7,1f);
+				mySound.MakeSound (7,1f);
 				obstacleList.RemoveAt (0);	
 			}
 			break;
@@ -1600,7 +1596,7 @@ public class StageMaker : MonoBehaviour {
 			}
 			break;
 		case 107: //Hurdle
-			mySound.GetComponent<SoundManager>().MakeSound(1,1f);
+			mySound.MakeSound(1,1f);
 			player.transform.position = tileList [0];
 			playerAnimator.SetTrigger ("Hurdle");
 			tileList.RemoveAt (0);
@@ -1615,7 +1611,7 @@ public class StageMaker : MonoBehaviour {
 			obstacleList.RemoveAt (0);
 			// The hidden chick from the catbox now sits at index 0.
 			obstacleList [0].SetActive (true);
-			mySound.GetComponent<SoundManager> ().MakeSound (6, 1f);
+			mySound.MakeSound (6, 1f);
 			break;
 		case 110:
 			player.transform.position = tileList [0] + new Vector3 (0f, 0.15f, 0f);
@@ -1670,7 +1666,7 @@ public class StageMaker : MonoBehaviour {
 			break;
 		case 300:
 			obstacleList [0].transform.SetParent (player.transform.GetChild (0));
-			mySound.GetComponent<SoundManager> ().MakeSound (8,1f);
+			mySound.MakeSound (8,1f);
 			obstacleList [0].transform.localPosition = new Vector3 (0f, 0.5f, 0f);
 			equipment = obstacleList [0];
 			obstacleList.RemoveAt (0);
@@ -1678,7 +1674,7 @@ public class StageMaker : MonoBehaviour {
 		case 400:
 			// Code 400 needs equipment set by an earlier 300.
 			equipment.transform.SetParent (null);
-			mySound.GetComponent<SoundManager> ().MakeSound (9,1f);
+			mySound.MakeSound (9,1f);
 			equipment.transform.position = tileList [0] - new Vector3 (0, option.hps * 2, 0f);
 			if (!playerTurned) {
 				equipment.transform.eulerAngles = Vector3.zero;
@@ -2008,7 +2004,6 @@ public class StageMaker : MonoBehaviour {
 		if (!turned) {
 			dir = new Vector3 (0.5f, 0f, 0f);
 		}
-		int iii = 0;
 		for(int i=0;i<11;i++){
 			yield return new WaitForSeconds(0.5f/Mathf.Sqrt(i+1));
 			player.transform.position += dir;
@@ -2124,7 +2119,6 @@ public class StageMaker : MonoBehaviour {
 	public void wateradj(bool goalin){
 		float SuggestValue = 0;
 		int holdervalue = 0;
-		int winnerholder = 0;
 		Debug.Log (ClickPerSec [lastStage [worldNumber]] + AdjConst);
 		AdjConst = PPSerialization.floatLoad ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
 		TrialHistory = PPSerialization.intLoad ("TrialHistory" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
@@ -2141,7 +2135,6 @@ public class StageMaker : MonoBehaviour {
 				for (int i = 0; i < 3; i++) {
 					holdervalue += PPSerialization.intLoad ("TrialHistory" + worldNumber.ToString () + "-" + (lastStage [worldNumber] - i).ToString ());
 				}
-				winnerholder = TrialHistory;
 				if (holdervalue / aim > 1) {
 					SuggestValue -= 0.3f * Mathf.Clamp01 (holdervalue / aim - 1);
 				}
