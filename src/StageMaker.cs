@@ -119,8 +119,8 @@ public class StageMaker : MonoBehaviour {
 	/// Counts the warp ad start for this session, then waits 10 seconds before warping.
 	/// </summary>
 	IEnumerator DelayedWarp(){
-		int ic = PPSerialization.intLoad ("WarpAdStart"+surveyManager.TimesOpened.ToString());
-		PPSerialization.Save ("WarpAdStart"+surveyManager.TimesOpened.ToString(), ic+1);
+		int warpAdStarts = PPSerialization.intLoad ("WarpAdStart"+surveyManager.TimesOpened.ToString());
+		PPSerialization.Save ("WarpAdStart"+surveyManager.TimesOpened.ToString(), warpAdStarts+1);
 		yield return new WaitForSeconds (10f);
 		warp ();
 	}
@@ -232,22 +232,22 @@ public class StageMaker : MonoBehaviour {
 			}
 		}
 		resetVariables ();
-		int ff = UserInformation.nowWorld;
+		int world = UserInformation.nowWorld;
 		// Pools are only reloaded when the world actually changes.
-		if (ff != worldNumber) {
-			RevolverWorldChange (ff);
+		if (world != worldNumber) {
+			RevolverWorldChange (world);
 		}
-		worldNumber = ff;
-		themeType = ff;
-		if (ff == 2) {
+		worldNumber = world;
+		themeType = world;
+		if (world == 2) {
 		} else {
 			mylight.SetActive (true);
 		}
-		if (ff == 100) {
+		if (world == 100) {
 			infinitymode = true;
 			PPSerialization.Save ("LastState" + surveyManager.TimesOpened.ToString (), "TryInf");
-			int INC = PPSerialization.intLoad ("InfCount" + surveyManager.TimesOpened.ToString ());
-			PPSerialization.Save ("InfCount" + surveyManager.TimesOpened.ToString (), INC + 1);
+			int infCount = PPSerialization.intLoad ("InfCount" + surveyManager.TimesOpened.ToString ());
+			PPSerialization.Save ("InfCount" + surveyManager.TimesOpened.ToString (), infCount + 1);
 		} else {
 			infinitymode = false;
 			// The start flag shows the stage being loaded; PutFlag adds one before showing it.
@@ -747,19 +747,19 @@ public class StageMaker : MonoBehaviour {
 				int ln = 7;
 				// ln = 7 gives 2*7+1 = 15 rail pieces centred on lastPosition; the centre piece
 				// becomes nowTile and the next step follows from it.
-				GameObject tt = (GameObject)Instantiate (Resources.Load ("Train"));
-				tt.transform.position = lastPosition;
+				GameObject train = (GameObject)Instantiate (Resources.Load ("Train"));
+				train.transform.position = lastPosition;
 				if (!turned) {
 					if (CoinToss (0.5f)) {
-						tt.transform.eulerAngles = new Vector3 (0f, 180, 0);
+						train.transform.eulerAngles = new Vector3 (0f, 180, 0);
 					}
 					for (int i = 0; i < ln * 2 + 1; i++) {
-						GameObject mmm = (GameObject)Instantiate (Resources.Load ("Theme_"+themename+"_" + themeType.ToString () + "/sheet"));
-						mmm.transform.position = lastPosition + (new Vector3 (0, 0, -0.5f * (i - ln)));
+						GameObject sheet = (GameObject)Instantiate (Resources.Load ("Theme_"+themename+"_" + themeType.ToString () + "/sheet"));
+						sheet.transform.position = lastPosition + (new Vector3 (0, 0, -0.5f * (i - ln)));
 						GameObject rail = (GameObject)Instantiate (Resources.Load ("Rail"));
 						rail.transform.position = lastPosition + (new Vector3 (0, 0, -0.5f * (i - ln)));
 						if (i == ln) {
-							nowTile = mmm;
+							nowTile = sheet;
 							// The rail is added before the train, so for this step obstacleList[0]
 							// is the rail and obstacleList[1] is the train, the order the success
 							// and failure code reads.
@@ -768,22 +768,22 @@ public class StageMaker : MonoBehaviour {
 					}
 				} else {
 					if (CoinToss (0.5f)) {
-						tt.transform.eulerAngles = new Vector3 (0f, 90, 0);
+						train.transform.eulerAngles = new Vector3 (0f, 90, 0);
 					} else {
-						tt.transform.eulerAngles = new Vector3 (0f, 270, 0);
+						train.transform.eulerAngles = new Vector3 (0f, 270, 0);
 					}
 					for (int i = 0; i < ln * 2 + 1; i++) {
-						GameObject mmm = (GameObject)Instantiate (Resources.Load ("Theme_"+themename+"_" + themeType.ToString () + "/sheet"));
-						mmm.transform.position = lastPosition + (new Vector3 (-0.5f * (i - ln), 0, 0));
+						GameObject sheet = (GameObject)Instantiate (Resources.Load ("Theme_"+themename+"_" + themeType.ToString () + "/sheet"));
+						sheet.transform.position = lastPosition + (new Vector3 (-0.5f * (i - ln), 0, 0));
 						GameObject rail = (GameObject)Instantiate (Resources.Load ("Rail"));
 						rail.transform.position = lastPosition + (new Vector3 (-0.5f * (i - ln), 0, 0));
 						if (i == ln) {
-							nowTile = mmm;
+							nowTile = sheet;
 							obstacleList.Add (rail);
 						}
 					}
 				}
-				obstacleList.Add (tt);
+				obstacleList.Add (train);
 				tileList.Add (lastPosition);
 				lastPosition = nowTile.transform.position + positionAdder;
 				DontGoUp = true;
@@ -926,9 +926,9 @@ public class StageMaker : MonoBehaviour {
 	/// row on one side, and keeps at most 60.
 	/// </summary>
 	void MakeCloudNew(){
-		int forward7 = 20;
-		int forward3 = 60;
-		while(CloudDist < forward7){
+		int cloudTiles = 20;
+		int cloudLimit = 60;
+		while(CloudDist < cloudTiles){
 			if(CoinToss(0.3f) & !clouded[0]){
 				GameObject cl = Instantiate(cloud[Random.Range(0,cloud.Count)]);
 				cl.transform.position = tileList[CloudDist] + new Vector3(-1.5f, Random.Range(0f, 1f), Random.Range(0.5f, 1f));
@@ -947,7 +947,7 @@ public class StageMaker : MonoBehaviour {
 			}
 			CloudDist++;
 		}
-		int deli = Mathf.Max (0, CloudList.Count - forward3); 
+		int deli = Mathf.Max (0, CloudList.Count - cloudLimit); 
 		for (int i = 0; i < deli; i++) {
 			Destroy (CloudList [0]);
 			CloudList.RemoveAt (0);
@@ -1101,9 +1101,9 @@ public class StageMaker : MonoBehaviour {
 				break;
 			case 106: //Train
 				player.transform.position = tileList [0];
-				GameObject ttt = new GameObject ();
-				ttt.transform.position = tileList [0];
-				myCamS.player = ttt;
+				GameObject camTarget = new GameObject ();
+				camTarget.transform.position = tileList [0];
+				myCamS.player = camTarget;
 				playerAnimator.SetTrigger ("Move");
 				obstacleList [1].GetComponent<Animator> ().SetTrigger ("wrong");
 				Rigidbody rigid3 = player.AddComponent<Rigidbody> ();
@@ -1213,17 +1213,17 @@ public class StageMaker : MonoBehaviour {
 		// Each queued cue counts down one tap per judgement and plays when it reaches zero; played
 		// cues are gathered first and removed afterwards, because removing from queList inside its
 		// foreach would throw.
-		List<QueClass> ql = new List<QueClass> ();
-		foreach (QueClass qq in queList) {
-			if (qq.CountDown == 0) {
-				qq.PlayQue ();
-				ql.Add (qq);
+		List<QueClass> played = new List<QueClass> ();
+		foreach (QueClass que in queList) {
+			if (que.CountDown == 0) {
+				que.PlayQue ();
+				played.Add (que);
 			} else {
-				qq.CountDown--;
+				que.CountDown--;
 			}
 		}
-		foreach (QueClass qq in ql) {
-			queList.Remove (qq);
+		foreach (QueClass que in played) {
+			queList.Remove (que);
 		}
 	}
 
@@ -1231,7 +1231,7 @@ public class StageMaker : MonoBehaviour {
 	/// Failure records are written at once so they persist even if the coroutine stops during the
 	/// waits.
 	/// </summary>
-	IEnumerator DelayGameOver(float tt){
+	IEnumerator DelayGameOver(float delay){
 		UserInformation.diecount++;
 		PPSerialization.Save ("diecount", UserInformation.diecount);
 		MainMenuVariables.MenuState = "end";
@@ -1256,10 +1256,10 @@ public class StageMaker : MonoBehaviour {
 				myAD.ShowInterstitialAd ();	
 			}
 			PPSerialization.Save ("LastState" + surveyManager.TimesOpened.ToString (), "AD");
-			int ic = PPSerialization.intLoad ("AdCount" + surveyManager.TimesOpened.ToString ());
-			PPSerialization.Save ("AdCount" + surveyManager.TimesOpened.ToString (), ic + 1);
+			int adCount = PPSerialization.intLoad ("AdCount" + surveyManager.TimesOpened.ToString ());
+			PPSerialization.Save ("AdCount" + surveyManager.TimesOpened.ToString (), adCount + 1);
 		}
-		yield return new WaitForSeconds (tt);
+		yield return new WaitForSeconds (delay);
 		GameOver ();
 	}
 
@@ -1328,8 +1328,8 @@ public class StageMaker : MonoBehaviour {
 			}
 			int lastmedal =  PPSerialization.intLoad ("Medal"+worldNumber.ToString()+"-"+lastStage[worldNumber].ToString());
 			if(lastmedal > 0 & lastmedal < 3){
-				int propro = PPSerialization.intLoad ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
-				PPSerialization.Save ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString (), propro+1);
+				int plays = PPSerialization.intLoad ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
+				PPSerialization.Save ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString (), plays+1);
 			}
 			// Medals are only saved on a new best time, and times of 0.1 s or less are ignored.
 			if (GameTime < TimeRecord & GameTime > 0.1f) {
@@ -1462,13 +1462,13 @@ public class StageMaker : MonoBehaviour {
 			// Sums stored best times of all 100 stages, treating missing ones as 0, rounded to
 			// 0.01 s.
 			for (int i = 0; i < 100; i++) {
-				float gett;
+				float record;
 				if (PlayerPrefs.HasKey ("TimeRecord" + worldNumber.ToString () + "-" + i.ToString ())) {
-					gett = (float)PPSerialization.Load ("TimeRecord" + worldNumber.ToString () + "-" + i.ToString ());
+					record = (float)PPSerialization.Load ("TimeRecord" + worldNumber.ToString () + "-" + i.ToString ());
 				} else {
-					gett = 0;
+					record = 0;
 				}
-				totalTimeIn += gett;
+				totalTimeIn += record;
 			}
 			UserInformation.totalTime [UserInformation.nowWorld] = Mathf.RoundToInt (totalTimeIn * 100) / 100f;
 			PPSerialization.Save ("totalTime", UserInformation.totalTime);
@@ -1534,24 +1534,24 @@ public class StageMaker : MonoBehaviour {
 		case 103: //poped out obstacle
 			if (PopobstacleList [0] != null) {
 				if(option.obstacleAnimation){
-					Rigidbody donrigid = PopobstacleList [0].AddComponent<Rigidbody> ();
-					donrigid.drag = 2f;
+					Rigidbody popRigid = PopobstacleList [0].AddComponent<Rigidbody> ();
+					popRigid.drag = 2f;
 					if (Random.Range (0f, 1f) < 0.5f) {
 						playerAnimator.SetTrigger ("AttackL");
 						if (PopobstacleList[0].transform.rotation.eulerAngles.y != 0) {
-							donrigid.AddForce (new Vector3 (-500f, 10f, 0));
+							popRigid.AddForce (new Vector3 (-500f, 10f, 0));
 						} else {
-							donrigid.AddForce (new Vector3 (0, 10f, 500f));
+							popRigid.AddForce (new Vector3 (0, 10f, 500f));
 						}
-						donrigid.AddTorque (new Vector3 (0, -1000f, 0));
+						popRigid.AddTorque (new Vector3 (0, -1000f, 0));
 					} else {
 						playerAnimator.SetTrigger ("AttackR");
 						if (PopobstacleList[0].transform.rotation.eulerAngles.y != 0) {
-							donrigid.AddForce (new Vector3 (500f, 10f, 0));
+							popRigid.AddForce (new Vector3 (500f, 10f, 0));
 						} else {
-							donrigid.AddForce (new Vector3 (0, 10f, -500f));
+							popRigid.AddForce (new Vector3 (0, 10f, -500f));
 						}
-						donrigid.AddTorque (new Vector3 (0, 1000f, 0));
+						popRigid.AddTorque (new Vector3 (0, 1000f, 0));
 					}
 				}else{
 					PopobstacleList[0].transform.localScale = new Vector3(1f, 0.1f, 1.5f);
@@ -1570,24 +1570,24 @@ public class StageMaker : MonoBehaviour {
 			break;
 		case 106: //Train
 			if(obstacleList[0] != null){
-				Rigidbody moon = obstacleList [0].AddComponent<Rigidbody> ();
-				moon.drag = 2f;
+				Rigidbody trainRigid = obstacleList [0].AddComponent<Rigidbody> ();
+				trainRigid.drag = 2f;
 				if (Random.Range (0f, 1f) < 0.5f) {
 					playerAnimator.SetTrigger ("AttackL");
 					if (obstacleList[0].transform.rotation.eulerAngles.y != 0) {
-						moon.AddForce (new Vector3 (-500f, 10f, 0));
+						trainRigid.AddForce (new Vector3 (-500f, 10f, 0));
 					} else {
-						moon.AddForce (new Vector3 (0, 10f, 500f));
+						trainRigid.AddForce (new Vector3 (0, 10f, 500f));
 					}
-					moon.AddTorque (new Vector3 (0, -1000f, 0));
+					trainRigid.AddTorque (new Vector3 (0, -1000f, 0));
 				} else {
 					playerAnimator.SetTrigger ("AttackR");
 					if (obstacleList[0].transform.rotation.eulerAngles.y != 0) {
-						moon.AddForce (new Vector3 (500f, 10f, 0));
+						trainRigid.AddForce (new Vector3 (500f, 10f, 0));
 					} else {
-						moon.AddForce (new Vector3 (0, 10f, -500f));
+						trainRigid.AddForce (new Vector3 (0, 10f, -500f));
 					}
-					moon.AddTorque (new Vector3 (0, 1000f, 0));
+					trainRigid.AddTorque (new Vector3 (0, 1000f, 0));
 				}
 				// The rail is removed first; the train then sits at index 0 and is removed too.
 				obstacleList.RemoveAt (0);
@@ -1627,23 +1627,23 @@ public class StageMaker : MonoBehaviour {
 		case 112:
 			player.transform.position = tileList [0];
 			playerAnimator.SetTrigger ("Hurdle");
-			Rigidbody gage = obstacleList [0].AddComponent<Rigidbody> ();
-			gage.drag = 2f;
+			Rigidbody rideRigid = obstacleList [0].AddComponent<Rigidbody> ();
+			rideRigid.drag = 2f;
 			if (Random.Range (0f, 1f) < 0.5f) {
 				if (obstacleList[0].transform.rotation.eulerAngles.y != 0) {
-					gage.AddForce (new Vector3 (-500f, 10f, 0));
+					rideRigid.AddForce (new Vector3 (-500f, 10f, 0));
 				} else {
-					gage.AddForce (new Vector3 (0, 10f, 500f));
+					rideRigid.AddForce (new Vector3 (0, 10f, 500f));
 				}
-				gage.AddTorque (new Vector3 (0, -1000f, 0));
+				rideRigid.AddTorque (new Vector3 (0, -1000f, 0));
 			} else {
 				playerAnimator.SetTrigger ("AttackR");
 				if (obstacleList[0].transform.rotation.eulerAngles.y != 0) {
-					gage.AddForce (new Vector3 (500f, 10f, 0));
+					rideRigid.AddForce (new Vector3 (500f, 10f, 0));
 				} else {
-					gage.AddForce (new Vector3 (0, 10f, -500f));
+					rideRigid.AddForce (new Vector3 (0, 10f, -500f));
 				}
-				gage.AddTorque (new Vector3 (0, 1000f, 0));
+				rideRigid.AddTorque (new Vector3 (0, 1000f, 0));
 			}
 			obstacleList [0].transform.SetParent (null);
 			obstacleList.RemoveAt (0);
@@ -1755,11 +1755,11 @@ public class StageMaker : MonoBehaviour {
 			} 
 			int ifmedal = PPSerialization.intLoad ("Medal"+worldNumber.ToString()+"-"+lastStage[worldNumber].ToString());
 			if (ifmedal == 0) {
-				int gg = PPSerialization.intLoad ("playone" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
-				PPSerialization.Save ("playone" + (worldNumber*100 + lastStage [worldNumber]).ToString (), gg+1);
+				int plays = PPSerialization.intLoad ("playone" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
+				PPSerialization.Save ("playone" + (worldNumber*100 + lastStage [worldNumber]).ToString (), plays+1);
 			} else if (ifmedal < 3) {
-				int gg = PPSerialization.intLoad ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
-				PPSerialization.Save ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString (), gg+1);
+				int plays = PPSerialization.intLoad ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString ());
+				PPSerialization.Save ("playthree" + (worldNumber*100 + lastStage [worldNumber]).ToString (), plays+1);
 			}
 		}else{
 			PPSerialization.Save ("nowWorld", 100);
@@ -1780,20 +1780,20 @@ public class StageMaker : MonoBehaviour {
 	public void moveWaterInf(){
 		if(RealStart){
 			int ed=0;
-			float nn = 0;
+			float cps = 0;
 			for(int i=0;i<InfinityCPS.Count;i++){
 				if(InfinityCPS[i].x < score){
 					ed = i;
 				}
 			}
 			if (ed == InfinityCPS.Count - 1) {
-				nn = InfinityCPS [ed].y;
+				cps = InfinityCPS [ed].y;
 			}else{
-				nn = Mathf.Lerp (InfinityCPS[ed].y,InfinityCPS[ed+1].y, (score - InfinityCPS[ed].x)/(InfinityCPS[ed+1].x - InfinityCPS[ed].x));
+				cps = Mathf.Lerp (InfinityCPS[ed].y,InfinityCPS[ed+1].y, (score - InfinityCPS[ed].x)/(InfinityCPS[ed+1].x - InfinityCPS[ed].x));
 			}
 			// Water speed = earnedLife per step times the current taps-per-second, so keeping that
 			// pace holds the gauge level.
-			gaugeSpeed = earnedLife*nn;
+			gaugeSpeed = earnedLife*cps;
 			lifeGauge -= gaugeSpeed*Time.deltaTime;
 			float tm = (player.transform.position.y - lifeGauge);
 			life = lifeGauge * 6f / 11f - 12f / 11f;
@@ -1843,8 +1843,8 @@ public class StageMaker : MonoBehaviour {
 
 	void MakeObjectPhysics(GameObject go){
 		go.AddComponent<Rigidbody> ();
-		MeshCollider mmm = go.AddComponent<MeshCollider> ();
-		mmm.convex = true;
+		MeshCollider mc = go.AddComponent<MeshCollider> ();
+		mc.convex = true;
 	}
 
 	void MakeObjectPhysics(GameObject go, Vector3 force, float power, bool rnd){
@@ -1971,22 +1971,22 @@ public class StageMaker : MonoBehaviour {
 		if (!turned) {
 			dir = new Vector3 (0.5f, 0f, 0f);
 		}
-		int iii = 0;
+		int child = 0;
 		for(int i=0;i<7;i++){
 			yield return new WaitForSeconds(0.5f);
 			player.transform.position += dir;
 			playerAnimator.SetTrigger ("Move");
-			endingBlock.transform.GetChild (iii).GetComponent<Animator> ().SetTrigger ("action");
-			iii++;
-			endingBlock.transform.GetChild (iii).GetComponent<Animator> ().SetTrigger ("action");
-			iii++;
+			endingBlock.transform.GetChild (child).GetComponent<Animator> ().SetTrigger ("action");
+			child++;
+			endingBlock.transform.GetChild (child).GetComponent<Animator> ().SetTrigger ("action");
+			child++;
 		}
 		for(int i=0;i<3;i++){
 			yield return new WaitForSeconds(0.1f);
-			endingBlock.transform.GetChild (iii).GetComponent<Animator> ().SetTrigger ("action");
-			iii++;
-			endingBlock.transform.GetChild (iii).GetComponent<Animator> ().SetTrigger ("action");
-			iii++;
+			endingBlock.transform.GetChild (child).GetComponent<Animator> ().SetTrigger ("action");
+			child++;
+			endingBlock.transform.GetChild (child).GetComponent<Animator> ().SetTrigger ("action");
+			child++;
 		}
 		yield return new WaitForSeconds(1.5f);
 		for(int i=0;i<6;i++){
@@ -2065,10 +2065,10 @@ public class StageMaker : MonoBehaviour {
 
 		player.transform.SetParent(endingBlock.transform);
 		GameObject source = endingBlock.transform.GetChild (1).gameObject;
-		Mesh meshh = source.GetComponent<MeshFilter> ().sharedMesh;
-		Material[] matt = source.GetComponent<MeshRenderer> ().sharedMaterials;
-		player.transform.GetChild (0).GetComponent<MeshRenderer> ().materials = matt;
-		player.transform.GetChild (0).GetComponent<MeshFilter> ().mesh = meshh;
+		Mesh mesh = source.GetComponent<MeshFilter> ().sharedMesh;
+		Material[] materials = source.GetComponent<MeshRenderer> ().sharedMaterials;
+		player.transform.GetChild (0).GetComponent<MeshRenderer> ().materials = materials;
+		player.transform.GetChild (0).GetComponent<MeshFilter> ().mesh = mesh;
 		player.transform.localPosition = new Vector3 (-3.717f, 0f, 0.5f);
 		playerAnimator.SetTrigger ("Move");
 		yield return new WaitForSeconds(0.3f);
@@ -2118,35 +2118,35 @@ public class StageMaker : MonoBehaviour {
 	/// </summary>
 	public void wateradj(bool goalin){
 		float SuggestValue = 0;
-		int holdervalue = 0;
+		int recentTries = 0;
 		Debug.Log (ClickPerSec [lastStage [worldNumber]] + AdjConst);
 		AdjConst = PPSerialization.floatLoad ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
 		TrialHistory = PPSerialization.intLoad ("TrialHistory" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
 		if (!goalin) {
 			TrialHistory++;
 			PPSerialization.Save ("TrialHistory" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString (),TrialHistory);
-			float pretemp = PPSerialization.floatLoad ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
-			PPSerialization.Save ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString (),pretemp-0.01f);
+			float previous = PPSerialization.floatLoad ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString ());
+			PPSerialization.Save ("AdjConst" + worldNumber.ToString () + "-" + lastStage [worldNumber].ToString (),previous-0.01f);
 		} else {
 			SuggestValue = AdjConst;
 			if (lastStage [worldNumber] > 5) {
 				// Target tries = 3(5.2 ln s - 8.5), clamped 9..40; stage 20 gives about 21.2.
 				float aim = Mathf.Clamp (3 * (5.2f * Mathf.Log (lastStage [worldNumber]) - 8.5f), 9, 40);
 				for (int i = 0; i < 3; i++) {
-					holdervalue += PPSerialization.intLoad ("TrialHistory" + worldNumber.ToString () + "-" + (lastStage [worldNumber] - i).ToString ());
+					recentTries += PPSerialization.intLoad ("TrialHistory" + worldNumber.ToString () + "-" + (lastStage [worldNumber] - i).ToString ());
 				}
-				if (holdervalue / aim > 1) {
-					SuggestValue -= 0.3f * Mathf.Clamp01 (holdervalue / aim - 1);
+				if (recentTries / aim > 1) {
+					SuggestValue -= 0.3f * Mathf.Clamp01 (recentTries / aim - 1);
 				}
-				if (holdervalue / aim < 1) {
-					// With zero tries holdervalue is 0 and aim/0 is infinite, which Clamp01 caps
+				if (recentTries / aim < 1) {
+					// With zero tries recentTries is 0 and aim/0 is infinite, which Clamp01 caps
 					// at 1, so the rise is the full 0.3.
-					SuggestValue += 0.3f * Mathf.Clamp01 (aim / holdervalue - 1);
+					SuggestValue += 0.3f * Mathf.Clamp01 (aim / recentTries - 1);
 				}
 				// Caps the offset so target plus offset never exceeds 7.01.
 				SuggestValue = Mathf.Min (7.01f - ClickPerSec [lastStage [worldNumber]], SuggestValue);
 				PPSerialization.Save ("AdjConst" + worldNumber.ToString () + "-" + (lastStage [worldNumber] + 1).ToString (), SuggestValue);
-				Debug.Log ("Evaluate const " + holdervalue.ToString () + "/" + Mathf.RoundToInt (aim).ToString ());
+				Debug.Log ("Evaluate const " + recentTries.ToString () + "/" + Mathf.RoundToInt (aim).ToString ());
 				Debug.Log ("CPS DELTA CHANGED : " + SuggestValue);
 			}
 		}
