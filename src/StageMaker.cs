@@ -196,16 +196,16 @@ public class StageMaker : MonoBehaviour {
 	}
 
 	public void RevolverWorldChange(int k){
-		SheetRevoler.MMChange("world"+k.ToString()+"/oneTile");
-		ThreeRevoler.MMChange("world"+k.ToString()+"/threeTile");
-		LongRevoler.MMChange("world"+k.ToString()+"/longTile");
-		LadderRevoler.MMChange("world"+k.ToString()+"/ladder");
-		StoolRevoler.MMChange("world"+k.ToString()+"/stool");
-		StoolBaseRevoler.MMChange("world"+k.ToString()+"/platformTile");
-		ChickRevoler.MMChange_rnd("world"+k.ToString()+"/obstacle");
-		DecoRevoler.MMChange_rnd("world"+k.ToString()+"/deco");
-		DecoRevoler2.MMChange_rnd("world"+k.ToString()+"/deco2");
-		DecoRevoler3.MMChange_rnd("world"+k.ToString()+"/deco3");
+		SheetRevolver.MMChange("world"+k.ToString()+"/oneTile");
+		ThreeRevolver.MMChange("world"+k.ToString()+"/threeTile");
+		LongRevolver.MMChange("world"+k.ToString()+"/longTile");
+		LadderRevolver.MMChange("world"+k.ToString()+"/ladder");
+		StoolRevolver.MMChange("world"+k.ToString()+"/stool");
+		StoolBaseRevolver.MMChange("world"+k.ToString()+"/platformTile");
+		ChickRevolver.MMChange_rnd("world"+k.ToString()+"/obstacle");
+		DecoRevolver.MMChange_rnd("world"+k.ToString()+"/deco");
+		DecoRevolver2.MMChange_rnd("world"+k.ToString()+"/deco2");
+		DecoRevolver3.MMChange_rnd("world"+k.ToString()+"/deco3");
 	}
 
 	/// <summary>
@@ -345,16 +345,16 @@ public class StageMaker : MonoBehaviour {
 				// Six long tiles behind the start give the player a floor leading up to the first
 				// step.
 				for (int i = 0; i < 6; i++) {
-					LongRevoler.Revolving (new Vector3 (0f, -0.25f, -0.5f - 0.5f * i), new Vector3 (0, -90, 0));
+					LongRevolver.Revolving (new Vector3 (0f, -0.25f, -0.5f - 0.5f * i), new Vector3 (0, -90, 0));
 				}
 			} else {
 				for (int i = 0; i < 6; i++) {
-					LongRevoler.Revolving (new Vector3 (-0.5f - 0.5f * i, -0.25f, 0), new Vector3 (0, 0, 0));		
+					LongRevolver.Revolving (new Vector3 (-0.5f - 0.5f * i, -0.25f, 0), new Vector3 (0, 0, 0));		
 				}
 			}
 		} else {
 			for (int i = 0; i < 6; i++) {
-				LongRevoler.Revolving (new Vector3 (-0.5f - 0.5f * i, -0.25f, 0), new Vector3 (0, 0, 0));		
+				LongRevolver.Revolving (new Vector3 (-0.5f - 0.5f * i, -0.25f, 0), new Vector3 (0, 0, 0));		
 			}
 		}
 		// The start flag is placed before MakeTile, which may add more flags at stage-end codes.
@@ -384,7 +384,7 @@ public class StageMaker : MonoBehaviour {
 	/// and 7. Counts of 100 or more show no tens digit.
 	/// </summary>
 	public void PutFlag(Vector3 pos, Vector3 rot){
-		FlagRevoler.Revolving (pos, rot, out tempobst);
+		FlagRevolver.Revolving (pos, rot, out tempobst);
 		flagcount++;
 		for (int i = 0; i < 10; i++) {
 			if (flagcount / 10 == i) {
@@ -431,36 +431,36 @@ public class StageMaker : MonoBehaviour {
 			Vector3 rotst = new Vector3 (0, 0, 0);
 			if (turned) {
 				rotst = new Vector3 (0f, -90, 0);
-				ThreeRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff), rotst);
+				ThreeRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff), rotst);
 				if (caseval == 3) {
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 0.5f + roff), rotst);
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 1f + roff), rotst);
-					DecoRevoler3.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff + 0.5f));
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 0.5f + roff), rotst);
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 1f + roff), rotst);
+					DecoRevolver3.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff + 0.5f));
 					decocount = 2;
 				} else if (caseval == 2) {
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 0.5f + roff), rotst);
-					DecoRevoler2.Revolving (new Vector3 (zeropoint.x - bmove - 0.25f, decoTileHeight, zeropoint.z + roff + 0.25f));
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + 0.5f + roff), rotst);
+					DecoRevolver2.Revolving (new Vector3 (zeropoint.x - bmove - 0.25f, decoTileHeight, zeropoint.z + roff + 0.25f));
 					decocount = 1;
 				} else {
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x - bmove, decoTileHeight, zeropoint.z + roff));
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff));
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x - bmove - 1f, decoTileHeight, zeropoint.z + roff));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x - bmove, decoTileHeight, zeropoint.z + roff));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 0.5f, decoTileHeight, zeropoint.z + roff));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x - bmove - 1f, decoTileHeight, zeropoint.z + roff));
 				}
 			} else {
-				ThreeRevoler.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
+				ThreeRevolver.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
 				if (caseval == 3) {
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x + 0.5f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x + 1f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
-					DecoRevoler3.Revolving (new Vector3 (zeropoint.x + roff + 0.5f, decoTileHeight, zeropoint.z - bmove - 0.5f));
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x + 0.5f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x + 1f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
+					DecoRevolver3.Revolving (new Vector3 (zeropoint.x + roff + 0.5f, decoTileHeight, zeropoint.z - bmove - 0.5f));
 					decocount = 2;
 				} else if (caseval == 2) {
-					ThreeRevoler.Revolving (new Vector3 (zeropoint.x + 0.5f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
-					DecoRevoler2.Revolving (new Vector3 (zeropoint.x + roff + 0.25f, decoTileHeight, zeropoint.z - bmove - 0.75f));
+					ThreeRevolver.Revolving (new Vector3 (zeropoint.x + 0.5f + roff, decoTileHeight, zeropoint.z - bmove - 0.5f), rotst);
+					DecoRevolver2.Revolving (new Vector3 (zeropoint.x + roff + 0.25f, decoTileHeight, zeropoint.z - bmove - 0.75f));
 					decocount = 1;
 				} else {
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove));
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 0.5f));
-					DecoRevoler.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 1f));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 0.5f));
+					DecoRevolver.Revolving (new Vector3 (zeropoint.x + roff, decoTileHeight, zeropoint.z - bmove - 1f));
 				}
 			}
 		}
@@ -489,54 +489,54 @@ public class StageMaker : MonoBehaviour {
 	/// screen before items are reused.
 	/// </summary>
 	public void PrepareGO(){
-		SheetRevoler = new GoRevolver (50);
-		PrepareResources (SheetRevoler.Contents, "world" + worldNumber + "/oneTile");	
-		ThreeRevoler = new GoRevolver (50);
-		PrepareResources (ThreeRevoler.Contents, "world" + worldNumber + "/threeTile");	
-		LongRevoler = new GoRevolver (15);
-		PrepareResources (LongRevoler.Contents, "world" + worldNumber + "/longTile");		
-		ChickRevoler = new GoRevolver (30);
-		PrepareResources_array (ChickRevoler.Contents, "world" + worldNumber + "/obstacle");
-		LadderRevoler = new GoRevolver (30);
-		PrepareResources (LadderRevoler.Contents, "world" + worldNumber + "/ladder");
-		StoolRevoler = new GoRevolver (30);
-		PrepareResources (StoolRevoler.Contents, "world" + worldNumber + "/stool");
-		StoolBaseRevoler = new GoRevolver (30);
-		PrepareResources (StoolBaseRevoler.Contents, "world" + worldNumber + "/platformTile");
-		DoorRevoler = new GoRevolver (30);
-		PrepareResources (DoorRevoler.Contents, "world" + worldNumber + "/door");
-		HurdleRevoler = new GoRevolver (30);
-		PrepareResources (HurdleRevoler.Contents, "world" + worldNumber + "/hurdle");
-		CatboxRevoler = new GoRevolver (30);
-		PrepareResources (CatboxRevoler.Contents, "world" + worldNumber + "/catbox");
-		FlagRevoler = new GoRevolver (4);
-		PrepareResources (FlagRevoler.Contents, "world" + worldNumber + "/flag");
-		DecoRevoler = new GoRevolver (130);
-		PrepareResources_array (DecoRevoler.Contents, "world" + worldNumber + "/deco");
-		DecoRevoler2 = new GoRevolver (10);
-		PrepareResources_array (DecoRevoler2.Contents, "world" + worldNumber + "/deco2");
-		DecoRevoler3 = new GoRevolver (5);
-		PrepareResources_array (DecoRevoler3.Contents, "world" + worldNumber + "/deco3");
+		SheetRevolver = new GoRevolver (50);
+		PrepareResources (SheetRevolver.Contents, "world" + worldNumber + "/oneTile");	
+		ThreeRevolver = new GoRevolver (50);
+		PrepareResources (ThreeRevolver.Contents, "world" + worldNumber + "/threeTile");	
+		LongRevolver = new GoRevolver (15);
+		PrepareResources (LongRevolver.Contents, "world" + worldNumber + "/longTile");		
+		ChickRevolver = new GoRevolver (30);
+		PrepareResources_array (ChickRevolver.Contents, "world" + worldNumber + "/obstacle");
+		LadderRevolver = new GoRevolver (30);
+		PrepareResources (LadderRevolver.Contents, "world" + worldNumber + "/ladder");
+		StoolRevolver = new GoRevolver (30);
+		PrepareResources (StoolRevolver.Contents, "world" + worldNumber + "/stool");
+		StoolBaseRevolver = new GoRevolver (30);
+		PrepareResources (StoolBaseRevolver.Contents, "world" + worldNumber + "/platformTile");
+		DoorRevolver = new GoRevolver (30);
+		PrepareResources (DoorRevolver.Contents, "world" + worldNumber + "/door");
+		HurdleRevolver = new GoRevolver (30);
+		PrepareResources (HurdleRevolver.Contents, "world" + worldNumber + "/hurdle");
+		CatboxRevolver = new GoRevolver (30);
+		PrepareResources (CatboxRevolver.Contents, "world" + worldNumber + "/catbox");
+		FlagRevolver = new GoRevolver (4);
+		PrepareResources (FlagRevolver.Contents, "world" + worldNumber + "/flag");
+		DecoRevolver = new GoRevolver (130);
+		PrepareResources_array (DecoRevolver.Contents, "world" + worldNumber + "/deco");
+		DecoRevolver2 = new GoRevolver (10);
+		PrepareResources_array (DecoRevolver2.Contents, "world" + worldNumber + "/deco2");
+		DecoRevolver3 = new GoRevolver (5);
+		PrepareResources_array (DecoRevolver3.Contents, "world" + worldNumber + "/deco3");
 		resetGo ();
 	}
 	public void resetGo(){
-		SheetRevoler.Reset ();
-		ThreeRevoler.Reset ();
-		LongRevoler.Reset ();
-		ChickRevoler.Reset ();
-		LadderRevoler.Reset ();
-		StoolRevoler.Reset ();
-		StoolBaseRevoler.Reset ();
-		DoorRevoler.Reset ();
-		HurdleRevoler.Reset ();
-		CatboxRevoler.Reset ();
-		FlagRevoler.Reset ();
-		DecoRevoler.Reset ();
-		DecoRevoler2.Reset ();
-		DecoRevoler3.Reset ();
+		SheetRevolver.Reset ();
+		ThreeRevolver.Reset ();
+		LongRevolver.Reset ();
+		ChickRevolver.Reset ();
+		LadderRevolver.Reset ();
+		StoolRevolver.Reset ();
+		StoolBaseRevolver.Reset ();
+		DoorRevolver.Reset ();
+		HurdleRevolver.Reset ();
+		CatboxRevolver.Reset ();
+		FlagRevolver.Reset ();
+		DecoRevolver.Reset ();
+		DecoRevolver2.Reset ();
+		DecoRevolver3.Reset ();
 	}
-	GoRevolver SheetRevoler, LongRevoler, ThreeRevoler, ChickRevoler, LadderRevoler, StoolRevoler, DoorRevoler;
-	GoRevolver StoolBaseRevoler, HurdleRevoler, CatboxRevoler, FlagRevoler, DecoRevoler, DecoRevoler2, DecoRevoler3;
+	GoRevolver SheetRevolver, LongRevolver, ThreeRevolver, ChickRevolver, LadderRevolver, StoolRevolver, DoorRevolver;
+	GoRevolver StoolBaseRevolver, HurdleRevolver, CatboxRevolver, FlagRevolver, DecoRevolver, DecoRevolver2, DecoRevolver3;
 	public void PrepareResources(GameObject[] glist, string directory){
 		GameObject src = Resources.Load (directory) as GameObject;
 		for(int i=0;i<glist.Length;i++){
@@ -576,7 +576,7 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition, rotst);
+				SheetRevolver.Revolving (lastPosition, rotst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
 				DontGoUp = false;
@@ -599,7 +599,7 @@ public class StageMaker : MonoBehaviour {
 				if (turned) {
 					rotst = new Vector3 (0, -90, 0);
 				}
-				LongRevoler.Revolving (lastPosition, rotst);
+				LongRevolver.Revolving (lastPosition, rotst);
 				PutFlag (lastPosition, rotst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
@@ -615,7 +615,7 @@ public class StageMaker : MonoBehaviour {
 				if (turned) {
 					rotst = new Vector3 (0, -90, 0);
 				}
-				LongRevoler.Revolving (lastPosition, rotst);
+				LongRevolver.Revolving (lastPosition, rotst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
 				DontGoUp = true;
@@ -652,11 +652,11 @@ public class StageMaker : MonoBehaviour {
 					if (turned) {
 						rotst = new Vector3 (0, -90, 0);
 					}
-					LongRevoler.Revolving (lastPosition, rotst);
+					LongRevolver.Revolving (lastPosition, rotst);
 					// The three long tiles each drop one step height, so the run goes down while
 					// moving forward.
-					LongRevoler.Revolving (lastPosition + positionAdder - new Vector3 (0f, option.hps, 0f), rotst);
-					LongRevoler.Revolving (lastPosition + 2*positionAdder - 2*new Vector3 (0f, option.hps, 0f), rotst);
+					LongRevolver.Revolving (lastPosition + positionAdder - new Vector3 (0f, option.hps, 0f), rotst);
+					LongRevolver.Revolving (lastPosition + 2*positionAdder - 2*new Vector3 (0f, option.hps, 0f), rotst);
 					tileList.Add (lastPosition + 2*positionAdder - 2*new Vector3 (0f, option.hps, 0f));
 					// Example with hps = h and positionAdder = (0.5, h, 0): the last tile is at
 					// +(1.0, 0, 0) and the next start is +(1.5, h, 0).
@@ -700,7 +700,7 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				LadderRevoler.Revolving (lastPosition, rotst, out tempobst);
+				LadderRevolver.Revolving (lastPosition, rotst, out tempobst);
 				obstacleList.Add (tempobst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
@@ -715,8 +715,8 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition, rotst);
-				ChickRevoler.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
+				SheetRevolver.Revolving (lastPosition, rotst);
+				ChickRevolver.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
 				obstacleList.Add (tempobst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
@@ -730,7 +730,7 @@ public class StageMaker : MonoBehaviour {
 				if (turned) {
 					rotst = new Vector3 (0, -90, 0);
 				}
-				DoorRevoler.Revolving (lastPosition, rotst, out tempobst);
+				DoorRevolver.Revolving (lastPosition, rotst, out tempobst);
 				if (!turned) {
 					tempobst.transform.localScale = new Vector3(1f, 1f, -1f);
 				}
@@ -800,8 +800,8 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition, rotst);
-				HurdleRevoler.Revolving (lastPosition, rotst);
+				SheetRevolver.Revolving (lastPosition, rotst);
+				HurdleRevolver.Revolving (lastPosition, rotst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
 				DontGoUp = false;
@@ -814,10 +814,10 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition, rotst);
-				CatboxRevoler.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
+				SheetRevolver.Revolving (lastPosition, rotst);
+				CatboxRevolver.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
 				obstacleList.Add (tempobst);
-				ChickRevoler.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
+				ChickRevolver.Revolving (lastPosition, rotst + (new Vector3 (0, 180, 0)), out tempobst);
 				obstacleList.Add (tempobst);
 				// The chick under the catbox starts hidden; a correct tap on the catbox shows it
 				// so it becomes the next obstacle.
@@ -839,7 +839,7 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition + new Vector3 (0f, -0.02f, 0f), rotst);
+				SheetRevolver.Revolving (lastPosition + new Vector3 (0f, -0.02f, 0f), rotst);
 				GameObject go = (GameObject)Instantiate (Resources.Load ("Elevator_02"));
 				go.transform.position = lastPosition;
 				// This reads nowTile, which is only set by codes 106 and 202, so one of those must
@@ -888,8 +888,8 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				SheetRevoler.Revolving (lastPosition, rotst);
-				StoolRevoler.Revolving (lastPosition, rotst, out tempobst);
+				SheetRevolver.Revolving (lastPosition, rotst);
+				StoolRevolver.Revolving (lastPosition, rotst, out tempobst);
 				obstacleList.Add (tempobst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
@@ -904,7 +904,7 @@ public class StageMaker : MonoBehaviour {
 					rotst = new Vector3 (0, -90, 0);
 				}
 				DecoTile (lastPosition, AnswerSheet [idx]);
-				StoolBaseRevoler.Revolving (lastPosition - 0.5f * Vector3.up, rotst);
+				StoolBaseRevolver.Revolving (lastPosition - 0.5f * Vector3.up, rotst);
 				tileList.Add (lastPosition);
 				lastPosition += positionAdder;
 				DontGoUp = false;
