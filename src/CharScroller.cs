@@ -254,7 +254,7 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// </summary>
     public void checkQuestProgress(int questNumber)
     {
-        float a = 0;
+        float stars = 0;
         switch (quest[questNumber])
         {
             case "world1.stage5":
@@ -302,29 +302,29 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 break;
             case "star.100":
                 ProgressName = QuestManager.QuestObjective[10];
-                // Medals are summed over every unlocked world, worldProgress + 1 of them; a must
-                // start at 0 for each call.
+                // Medals are summed over every unlocked world, worldProgress + 1 of them; stars
+                // must start at 0 for each call.
                 for (int i = 0; i < UserInformation.worldProgress + 1; i++)
                 {
-                    a += PPSerialization.intLoad("totalmedal" + i);
+                    stars += PPSerialization.intLoad("totalmedal" + i);
                 }
-                ProgressText = a + " / 100"; fillAmounty = (float)a / 100; if (a >= 100) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
+                ProgressText = stars + " / 100"; fillAmounty = stars / 100; if (stars >= 100) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
                 break;
             case "star.300":
                 ProgressName = QuestManager.QuestObjective[11];
                 for (int i = 0; i < UserInformation.worldProgress + 1; i++)
                 {
-                    a += PPSerialization.intLoad("totalmedal" + i);
+                    stars += PPSerialization.intLoad("totalmedal" + i);
                 }
-                ProgressText = a + " / 300"; fillAmounty = (float)a / 300; if (a >= 300) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
+                ProgressText = stars + " / 300"; fillAmounty = stars / 300; if (stars >= 300) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
                 break;
             case "star.500":
                 ProgressName = QuestManager.QuestObjective[12];
                 for (int i = 0; i < UserInformation.worldProgress + 1; i++)
                 {
-                    a += PPSerialization.intLoad("totalmedal" + i);
+                    stars += PPSerialization.intLoad("totalmedal" + i);
                 }
-                ProgressText = a + " / 500"; fillAmounty = (float)a / 500; if (a >= 500) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
+                ProgressText = stars + " / 500"; fillAmounty = stars / 500; if (stars >= 500) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
                 break;
             case "world1.stage50":
                 ProgressName = QuestManager.QuestObjective[13];
@@ -350,9 +350,9 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 ProgressName = QuestManager.QuestObjective[18];
                 for (int i = 0; i < UserInformation.worldProgress + 1; i++)
                 {
-                    a += PPSerialization.intLoad("fullmedal" + i);
+                    stars += PPSerialization.intLoad("fullmedal" + i);
                 }
-                ProgressText = a + " / 50"; fillAmounty = (float)a / 50; if (a >= 50) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
+                ProgressText = stars + " / 50"; fillAmounty = stars / 50; if (stars >= 50) { UserInformation.CharAlert = true; PPSerialization.Save("CharAlert", UserInformation.CharAlert); };
                 break;
             case "move.11111":
                 ProgressName = QuestManager.QuestObjective[19];
@@ -376,10 +376,10 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         qbox.transform.position = pos;
         qbox.GetComponent<Animator>().SetTrigger("action");
         GameObject source = Resources.Load <GameObject>("Characters 1/" + QuestManager.CharName[n]);
-        Mesh meshh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
-        Material[] matt = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
-        character[selected].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = matt;
-        character[selected].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = meshh;
+        Mesh mesh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
+        Material[] materials = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
+        character[selected].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = materials;
+        character[selected].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = mesh;
         yield return new WaitForSeconds(1f);
         if (!UserInformation.reviewed)
         {
@@ -557,18 +557,18 @@ public class CharScroller : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 if (a < myCharNum)
                 {
                     GameObject source = Resources.Load<GameObject>("Characters 1/" + UserInformation.myCharacter[a]);
-                    Mesh meshh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
-                    Material[] matt = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
-                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = matt;
-                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = meshh;
+                    Mesh mesh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
+                    Material[] materials = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
+                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = materials;
+                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = mesh;
                 }
                 else
                 {
                     GameObject source = Resources.Load<GameObject>("Characters 1/" + "Box");
-                    Mesh meshh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
-                    Material[] matt = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
-                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = matt;
-                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = meshh;
+                    Mesh mesh = source.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
+                    Material[] materials = source.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterials;
+                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().materials = materials;
+                    character[a].transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh = mesh;
                 }
                 // Slots are centred on zero; e.g. CharacterDistance 200, charNum 3 puts slots at
                 // -200, 0, 200.
