@@ -101,12 +101,12 @@ public class surveyManager: MonoBehaviour{
 		PPSerialization.Save ("exitTime", exitTime);
 	}
 	/// <summary>
-	/// cas 0 exports per-stage data for 300 stages across three worlds; any other value exports
+	/// kind 0 exports per-stage data for 300 stages across three worlds; any other value exports
 	/// per-session data. Sections start with "*,name" and values are comma separated.
 	/// </summary>
-	public void exportstring(int cas){
+	public void exportstring(int kind){
 		string output = string.Empty;
-		if (cas == 0) {
+		if (kind == 0) {
 			output += "*,star";
 			// i 250 reads "Medal2-50": world i/100, stage i%100.
 			for (int i = 0; i < 300; i++) {
@@ -114,43 +114,43 @@ public class surveyManager: MonoBehaviour{
 			}
 			output += ",";
 			output += "*,playone";
-			for (int pa = 0; pa < 300; pa++) {
+			for (int i = 0; i < 300; i++) {
 				string temp = "0";
-				if (PlayerPrefs.HasKey ("playone" + pa.ToString ())) {
-					temp = ((int)PPSerialization.Load ("playone" + pa.ToString ())).ToString ();
+				if (PlayerPrefs.HasKey ("playone" + i.ToString ())) {
+					temp = ((int)PPSerialization.Load ("playone" + i.ToString ())).ToString ();
 				}
 				output += "," + temp;
 			}
 			output += ",";
 			output += "*,playthree";
-			for (int pb = 0; pb < 300; pb++) {
+			for (int i = 0; i < 300; i++) {
 				string temp = "0";
-				if (PlayerPrefs.HasKey ("playthree" + pb.ToString ())) {
-					temp = ((int)PPSerialization.Load ("playthree" + pb.ToString ())).ToString ();
+				if (PlayerPrefs.HasKey ("playthree" + i.ToString ())) {
+					temp = ((int)PPSerialization.Load ("playthree" + i.ToString ())).ToString ();
 				}
 				output += "," + temp;
 			}
 			output += ",";
 			output += "*,CpsRecord";
-			for (int pc = 0; pc < 300; pc++) {
+			for (int i = 0; i < 300; i++) {
 				float temp = 0f;
-				if (PlayerPrefs.HasKey ("CpsRecord" + (pc / 100).ToString () + "-" + (pc % 100).ToString ())) {
-					temp = (float)PPSerialization.Load ("CpsRecord" + (pc / 100).ToString () + "-" + (pc % 100).ToString ());
+				if (PlayerPrefs.HasKey ("CpsRecord" + (i / 100).ToString () + "-" + (i % 100).ToString ())) {
+					temp = (float)PPSerialization.Load ("CpsRecord" + (i / 100).ToString () + "-" + (i % 100).ToString ());
 				}
 				output += "," + temp.ToString ();
 			}
 			output += ",";
 			output += "*,cpsdelta";
-			for (int pd = 0; pd < 300; pd++) {
-				float temp = PPSerialization.floatLoad ("AdjConst" + (pd / 100).ToString () + "-" + (pd % 100).ToString ());
+			for (int i = 0; i < 300; i++) {
+				float temp = PPSerialization.floatLoad ("AdjConst" + (i / 100).ToString () + "-" + (i % 100).ToString ());
 				// Stored as hundredths, so 0.257 exports as 26.
 				output += "," + Mathf.RoundToInt(100f * temp).ToString ();
 
 			}
 			output += ",";
 			output += "*,InfScore";
-			for (int pe = 0; pe < 300; pe++) {
-				float temp = PPSerialization.intLoad ("InfScore" + pe.ToString ());
+			for (int i = 0; i < 300; i++) {
+				float temp = PPSerialization.intLoad ("InfScore" + i.ToString ());
 				output += "," + temp.ToString ();
 
 			}
@@ -163,17 +163,17 @@ public class surveyManager: MonoBehaviour{
 
 			}
 			output += ",";
-			int tpd1 = PPSerialization.intLoad ("TimesOpened");
+			int sessions = PPSerialization.intLoad ("TimesOpened");
 			output += "*,AdCount";
 			// Session sections run from 1 up to the current TimesOpened, so their length grows with
 			// launches.
-			for (int i = 1; i <= tpd1; i++) {
+			for (int i = 1; i <= sessions; i++) {
 				int a = PPSerialization.intLoad ("AdCount" + (i).ToString ());
 				output += "," + a.ToString ();
 			}
 			output += ",";
 			output += "*,LastState";
-			for (int i = 1; i <= tpd1; i++) {
+			for (int i = 1; i <= sessions; i++) {
 				// "N" marks a session without a saved state.
 				string temp = "N";
 				if (PlayerPrefs.HasKey ("LastState" + i.ToString ())) {
@@ -183,16 +183,14 @@ public class surveyManager: MonoBehaviour{
 			}
 			output += ",";
 			output += "*,InfCount";
-			for (int i = 1; i <= tpd1; i++) {
-				int b = 0;
-				b = PPSerialization.intLoad ("InfCount" + (i).ToString ());
+			for (int i = 1; i <= sessions; i++) {
+				int b = PPSerialization.intLoad ("InfCount" + (i).ToString ());
 				output += "," + b;
 			}
 			output += ",";
 			output += "*,WarpAdStart";
-			for (int i = 1; i <= tpd1; i++) {
-				int b = 0;
-				b = PPSerialization.intLoad ("WarpAdStart" + (i).ToString ());
+			for (int i = 1; i <= sessions; i++) {
+				int b = PPSerialization.intLoad ("WarpAdStart" + (i).ToString ());
 				output += "," + b;
 			}
 		}
