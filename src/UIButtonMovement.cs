@@ -54,10 +54,10 @@ public class UIButtonMovement : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     public void OnPointerDown(PointerEventData eventdata)
     {
         // With a StageButton attached, the press only moves btn while its psb is true.
-        StageButton pause = GetComponent<StageButton>();
-        if (pause != null)
+        StageButton stageButton = GetComponent<StageButton>();
+        if (stageButton != null)
         {
-            if (pause.psb)
+            if (stageButton.psb)
             {
                 btn.GetComponent<RectTransform>().anchoredPosition = Where + new Vector2(0, 0);
             }
@@ -88,10 +88,10 @@ public class UIButtonMovement : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         else
         {
             // The same psb gate applies. The action runs first, then sound 0 plays at 0.2.
-            StageButton pause = GetComponent<StageButton>();
-            if (pause != null)
+            StageButton stageButton = GetComponent<StageButton>();
+            if (stageButton != null)
             {
-                if (pause.psb)
+                if (stageButton.psb)
                 {
                     btn.GetComponent<RectTransform>().anchoredPosition = Where + new Vector2(0, 5.82f);
                     WhatToDo();

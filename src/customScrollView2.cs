@@ -50,10 +50,10 @@ public class customScrollView2 : MonoBehaviour {
                 lockbg.SetActive(false);
                 bg.transform.Find("Text_name").gameObject.GetComponent<Text>().text = "월드 " + (i + 1);
                 // Card i shows world i's saved bestStage.
-                int[] temp = (int[])PPSerialization.Load("bestStage");
+                int[] bestStage = (int[])PPSerialization.Load("bestStage");
                 // Stage index 0 fills 1 percent and index 99 fills 100 percent.
-                bg.transform.Find("Slider").Find("Image (1)").GetComponent<Image>().fillAmount = 0.01f + temp[i] * 0.01f;
-                bg.transform.Find("Text_level").gameObject.GetComponent<Text>().text = "진도:   " + (temp[i]+1) +"/100";
+                bg.transform.Find("Slider").Find("Image (1)").GetComponent<Image>().fillAmount = 0.01f + bestStage[i] * 0.01f;
+                bg.transform.Find("Text_level").gameObject.GetComponent<Text>().text = "진도:   " + (bestStage[i]+1) +"/100";
             }
 
         }

@@ -28,7 +28,7 @@ public class scrollview : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         contentNum = contents.Count;
         PlaceContents();
-        MoveScrollVeiw();
+        MoveScrollView();
     }
 
     public void OnPointerDown(PointerEventData data)
@@ -50,7 +50,7 @@ public class scrollview : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
     }
 
-    void MoveScrollVeiw()
+    void MoveScrollView()
     {
         scrollView.transform.localPosition = new Vector3(-selected * DISTANCE, -76, 0);
     }

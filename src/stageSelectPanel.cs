@@ -26,14 +26,14 @@ public class stageSelectPanel : MonoBehaviour {
 	public void SetInfo(){
 		for (int j = 0; j < 11; j++) {
 			for (int i = 0; i < 9; i++) {
-				int xxx = PPSerialization.intLoad ("Medal" + UserInformation.nowWorld.ToString () + "-" + (j*9+i).ToString ());
+				int medals = PPSerialization.intLoad ("Medal" + UserInformation.nowWorld.ToString () + "-" + (j*9+i).ToString ());
 				GameObject star = this.transform.Find ("ScrollView_Complete/ScrollView/Page_" + (j+1).ToString ()).gameObject.transform.GetChild (i).gameObject;
 				star.name = (j*9+i).ToString ();
 				star.transform.Find ("Text").gameObject.GetComponent<Text> ().text = (j*9+i + 1).ToString ();
 				for (int z = 0; z < 3; z++) {
 					// A medal count of n hides the first n covers; 0 shows all three, and 3 or
 					// more hides all.
-					if (xxx > z) {
+					if (medals > z) {
 						star.transform.Find ("cover" + (z + 1).ToString ()).gameObject.SetActive (false);
 					} else {
 						star.transform.Find ("cover" + (z + 1).ToString ()).gameObject.SetActive (true);
@@ -48,8 +48,8 @@ public class stageSelectPanel : MonoBehaviour {
 		star.name = who.ToString ();
 		star.transform.Find ("Text").gameObject.GetComponent<Text> ().text = (who + 1).ToString ();
 		for (int i = 0; i < 3; i++) {
-			int xxx = PPSerialization.intLoad ("Medal" + UserInformation.nowWorld.ToString () + "-" + who.ToString ());
-			if (xxx > i) {
+			int medals = PPSerialization.intLoad ("Medal" + UserInformation.nowWorld.ToString () + "-" + who.ToString ());
+			if (medals > i) {
 				star.transform.Find ("cover" + (i + 1).ToString ()).gameObject.SetActive (false);
 			} else {
 				star.transform.Find ("cover" + (i + 1).ToString()).gameObject.SetActive (true);
