@@ -22,7 +22,7 @@ public class NewButtonMove : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         btn = transform.Find("btn").gameObject;
         if (OffImage != null)
         {
-            image.GetComponent<Image>().sprite = OffImage;
+            image.sprite = OffImage;
         }
         start = btn.GetComponent<RectTransform>().anchoredPosition;
         middle = (start.y + end) / 2;

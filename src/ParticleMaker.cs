@@ -29,17 +29,17 @@ public class ParticleMaker : MonoBehaviour
         MoveParticleObjs.Clear();
         for (int i = 0; i < 10; i++)
         {
-            GameObject a = Instantiate(MovePrefab) as GameObject;
+            GameObject a = Instantiate(MovePrefab);
             MoveParticleObjs.Add(a);
         }
         for (int i = 0; i < 5; i++)
         {
-            GameObject a = Instantiate(ObstaclePrefab) as GameObject;
+            GameObject a = Instantiate(ObstaclePrefab);
             ObstacleParticleObjs.Add(a);
         }
         for (int i = 0; i < 5; i++)
         {
-            GameObject a = Instantiate(LadderPrefab) as GameObject;
+            GameObject a = Instantiate(LadderPrefab);
             LadderParticleObjs.Add(a);
         }
     }

@@ -117,7 +117,6 @@ public class followPlayer : MonoBehaviour
                 Mathf.Lerp(delta.z, Delta_normal.z, TurnLerp));
         }
 
-        Vector3 AmariMae = new Vector3(0f, -mySM.life - 0.7f, 0.0f);
         // Spherical offset: Angle (0,0) puts the camera Distance along +z from the target, and
         // Angle.y 90 puts it straight above.
         Vector3 goal = player.transform.position + delta + Distance * new Vector3(
