@@ -39,7 +39,7 @@ public class GoWhere : MonoBehaviour
             Check();
             if (danger > Mathf.Sin(Degreelimit * Mathf.Deg2Rad / 2))
             {
-                doit();
+                ShowArrow();
             }
             else
             {
@@ -61,7 +61,7 @@ public class GoWhere : MonoBehaviour
         }
     }
 
-    void doit()
+    void ShowArrow()
     {
         if (goleft && !goLeft.activeSelf && nowZ < 0)
         {
@@ -86,7 +86,7 @@ public class GoWhere : MonoBehaviour
             accel = false;
         }
     }
-    void doitAdvanced()
+    void ShowArrowAdvanced()
     {
 
     }
